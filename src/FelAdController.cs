@@ -12,7 +12,7 @@ public class FelAdController : MonoBehaviour {
 	}
 	
 	void Start () {
-		
+		LoadAd();
 	}
 	
 	

@@ -1,0 +1,9 @@
+/// <summary>
+/// One gem offer: amount gems for price yuan; index is its position in CurrencyDatas.gemist.
+/// </summary>
+public class CurrencyData
+{
+    public int amount;
+    public float price;
+    public int index;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MenuArsenal : MonoBehaviour
+{
+	public ArsenalFeature arsenalFeature;
+}

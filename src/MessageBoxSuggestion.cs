@@ -1,0 +1,6 @@
+/// <summary>
+/// A MessageBox panel with OK and Cancel buttons; MessageBox decides what OK does by its tag.
+/// </summary>
+public class MessageBoxSuggestion : MessageBoxConfirm
+{
+}
