@@ -4,15 +4,10 @@ using Lantevan.BannerAd;
 using UnityEngine;
 using Xunit;
 
-public class AndroidTests : IDisposable
+public class AndroidTests
 {
 	const string Act = "com.unity3d.player.UnityPlayer.currentActivity";
 	const string W = "com.lantevan.zf3d.Widget.";
-
-	public void Dispose()
-	{
-		Application.systemLanguage = SystemLanguage.English;
-	}
 
 	static string Last()
 	{

@@ -20,11 +20,12 @@ public static class TestHost
 	static string baseUrl;
 
 	/// <summary>
-	/// A fresh install: no PlayerPrefs. Without the server, the game's requests go to a closed port.
+	/// A fresh install on an English device: no PlayerPrefs. Without the server, the game's requests go to a closed port.
 	/// </summary>
 	public static void Start(bool withServer = true)
 	{
 		dataPath = Path.Combine(Path.GetTempPath(), "menu-tests", Guid.NewGuid().ToString("N"));
+		Application.systemLanguage = SystemLanguage.English;
 		baseUrl = withServer ? server.BaseUrl : "http://127.0.0.1:" + GameServer.FreePort() + "/";
 		Launch();
 	}
