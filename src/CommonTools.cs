@@ -478,7 +478,8 @@ public class CommonTools
 				}
 			}
 		}
-		return result;
+		// A dropped last entry leaves its separator behind.
+		return result.TrimEnd(';');
 	}
 	
 	
