@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -24,9 +23,7 @@ public class NoticeTests
 		TestHost.RunUntil(() => NoticeDatas.isLoaded);
 		Assert.Equal(4, NoticeDatas.GetTexture(TestHost.server.BaseUrl + "img/notice1.png").width);
 
-		// TestHost has no restart without the server: point its address at a closed port.
-		typeof(TestHost).GetField("baseUrl", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "http://127.0.0.1:1/");
-		TestHost.Restart();
+		TestHost.Restart(withServer: false);
 		TestHost.RunUntil(() => NoticeController.isWebTextLoaded && NoticeDatas.isLoaded);
 		Assert.True(NoticeController.INSTANCE.isDataFromCache);
 		Assert.Equal(9, NoticeDatas.dataList.Count);

@@ -17,35 +17,34 @@ public static class TestHost
 {
 	public static readonly GameServer server = GameServer.Start(GameServer.FreePort());
 	static string dataPath;
-	static string baseUrl;
 
 	/// <summary>
-	/// A fresh install on an English device: no PlayerPrefs. Without the server, the game's requests go to a closed port.
+	/// A fresh install on an English device: no PlayerPrefs. Without the server, the game's requests
+	/// go to a closed port.
 	/// </summary>
 	public static void Start(bool withServer = true)
 	{
 		dataPath = Path.Combine(Path.GetTempPath(), "menu-tests", Guid.NewGuid().ToString("N"));
 		Application.systemLanguage = SystemLanguage.English;
-		baseUrl = withServer ? server.BaseUrl : "http://127.0.0.1:" + GameServer.FreePort() + "/";
-		Launch();
+		Launch(withServer);
 	}
 
 	/// <summary>
 	/// Quits (PlayerPrefs saved) and starts the game again on the same device.
 	/// </summary>
-	public static void Restart()
+	public static void Restart(bool withServer = true)
 	{
 		PlayerPrefs.Save();
-		Launch();
+		Launch(withServer);
 	}
 
-	static void Launch()
+	static void Launch(bool withServer)
 	{
 		PlayerLoop.Clear();
 		ResetStatics(typeof(Menu).Assembly);
 		ResetStatics(typeof(IabController).Assembly);
 		Application.persistentDataPath = dataPath;
-		Host.PointAt(baseUrl);
+		Host.PointAt(withServer ? server.BaseUrl : "http://127.0.0.1:" + GameServer.FreePort() + "/");
 		Host.Start();
 	}
 
