@@ -3,11 +3,25 @@ using UnityEngine;
 /// <summary>
 /// The arsenal's item page, showing itemName's count and slot.
 /// </summary>
-public class MenuArsenalItem : MonoBehaviour
+public class MenuArsenalItem : MenuAbs
 {
+	public const int MTag = 101;
+	public override int TAG { get { return MTag; } }
+
 	public string itemName = "grenade";
 	public UILabel countLabel;
 	public UILabel equipLabel;
+
+	public override void Show()
+	{
+		base.Show();
+		gameObject.SetActive(true);
+		ResetInfo();
+		if (showEndDelegate != null)
+		{
+			showEndDelegate(this);
+		}
+	}
 
 	public void BuyItemEnd()
 	{
