@@ -262,11 +262,11 @@ public class MenuPackageSales : MenuAbs
             return;
         }
 
-        // On success the current sale is cleared so it is not offered again; unlike the gem sale,
-        // nothing is saved here.
+        // On success the current sale is cleared and saved so it is not offered again.
         IabController.purchaseSuccessAct = delegate()
         {
             SaleControl.current = null;
+            Profile.SetSaleData();
         };
         // Zero because package rewards come from the package data, not a multiplier.
         IabController.saleAmount = 0;
