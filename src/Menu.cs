@@ -66,7 +66,9 @@ public class Menu : MonoBehaviour
 
 	void Update()
 	{
-		if (!isTouchable || currentMenuTag != mMission.TAG || MessageBox.INSTANCE.rootObj.activeSelf)
+		// A sale pop-up still fading out would miss its HideEnd if another menu opened now.
+		if (!isTouchable || currentMenuTag != mMission.TAG || MessageBox.INSTANCE.rootObj.activeSelf
+			|| mGemSales.gameObject.activeSelf || mPackageSales.gameObject.activeSelf)
 		{
 			return;
 		}
