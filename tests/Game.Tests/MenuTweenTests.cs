@@ -3,19 +3,6 @@ using Xunit;
 
 public class MenuTweenTests
 {
-	/// <summary>
-	/// A launch with the server's time in, and the Halloween offer that opens on the first frame closed.
-	/// </summary>
-	public static void QuietStart()
-	{
-		TestHost.Start();
-		TestHost.RunUntil(() => !NoticeDatas.isOnload);
-		TestHost.Frames(35);
-		MessageBox.INSTANCE.CancelClick();
-		TestHost.Frames(35);
-		Assert.False(MessageBox.INSTANCE.rootObj.activeSelf);
-	}
-
 	[Theory]
 	[InlineData("mEnergySales", EnergySales.MTag, "CloseClick")]
 	[InlineData("DayOnceSales", DayOnceSales.MTag, "CloseClick")]
@@ -25,7 +12,7 @@ public class MenuTweenTests
 	[InlineData("mMenuConsume", MenuConsume.MTag, "CloseClick")]
 	public void PopUpOpensAndClosesThroughItsTweens(string name, int tag, string close)
 	{
-		QuietStart();
+		TestHost.StartQuiet();
 		Host.Call("Menu/" + name, "Show");
 		Assert.False(Menu.isTouchable);
 		TestHost.Frames(15);
@@ -42,7 +29,7 @@ public class MenuTweenTests
 	[Fact]
 	public void BackKeyClosesTheMessageBoxFirstThenThePopUp()
 	{
-		QuietStart();
+		TestHost.StartQuiet();
 		Host.Call("Menu/mEnergySales", "Show");
 		TestHost.Frames(15);
 		MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY, 1, 50, 0);
@@ -62,7 +49,7 @@ public class MenuTweenTests
 	[Fact]
 	public void LoadingOverlayStaysUntilEveryLoaderIsRemoved()
 	{
-		QuietStart();
+		TestHost.StartQuiet();
 		MenuLoadingController loader = Menu.INSTANCE.mLoadController;
 		loader.AddLoader();
 		loader.AddLoader();
@@ -84,7 +71,7 @@ public class MenuTweenTests
 	[Fact]
 	public void OverlayLoadsTheGameSceneOnceFadedIn()
 	{
-		QuietStart();
+		TestHost.StartQuiet();
 		Host.Call("Menu/MenuOverlay", "Show");
 		TestHost.Frames(15);
 		Assert.Equal("Menu", Application.loadedLevelName);

@@ -7,14 +7,7 @@ public class ProfileMessageBoxTests
 	static MessageBox Box { get { return MessageBox.INSTANCE; } }
 	static Menu M { get { return Menu.INSTANCE; } }
 
-	// A fresh install (2000 cash, 30 gold, 20 silver, 10/10 energy, M10 in slot 1) on a quiet main screen.
-	static void Launch(bool withServer = true)
-	{
-		TestHost.Start(withServer);
-		TestHost.Frames(40);
-		Box.CancelClick();
-		TestHost.Frames(40);
-	}
+	// Each test starts on a fresh install (2000 cash, 30 gold, 20 silver, 10/10 energy, M10 in slot 1).
 
 	// Shows the box and runs its opening tween to ShowEnd; clicks are ignored before.
 	static void Open(int tag, int type = 0, int count = 0, string msg = null)
@@ -46,7 +39,7 @@ public class ProfileMessageBoxTests
 	[InlineData(2, "packagePage", "缺少 银币", "从宝箱获取")]
 	public void NotEnoughMoneyOkOpensTheShopOnItsTab(int type, string page, string title, string content)
 	{
-		Launch();
+		TestHost.StartQuiet();
 		Box.Show(0, type, 50, 0);
 		Box.mConfirm.OKClick(); // a tap during the opening tween is ignored
 		Assert.False(Active(M.mShop));
@@ -69,7 +62,7 @@ public class ProfileMessageBoxTests
 	[InlineData(20, 1, 4, "M60", 2000, 26, 20, 2)]
 	public void BuyWeaponTakesMoneyFliesCoinsAndOwnsIt(int tag, int type, int price, string gun, int cash, int gold, int silver, int coins)
 	{
-		Launch();
+		TestHost.StartQuiet();
 		M.mArsenalWeapon.weaponName = "AK47";
 		Assert.False(ProfileGunData.GetGunData(gun).isOwned);
 		Open(tag, type, price);
@@ -88,7 +81,7 @@ public class ProfileMessageBoxTests
 	[Fact]
 	public void BuyItemFromTheArsenalTakesGoldAndAddsOne()
 	{
-		Launch();
+		TestHost.StartQuiet();
 		MessageBox.BuyItemFromTag = 101;
 		foreach (string item in new[] { "grenade", "grenade", "inject" })
 		{
@@ -111,7 +104,7 @@ public class ProfileMessageBoxTests
 	[InlineData(2, "M10", 1, "M10", "AK47", "1")]
 	public void EquipWeaponIntoASlot(int tag, string gun, int slot, string gun1, string gun2, string mark)
 	{
-		Launch();
+		TestHost.StartQuiet();
 		Profile.Gun2Name = gun == "M10" ? "AK47" : string.Empty;
 		M.mArsenalWeapon.weaponName = gun;
 		M.mUpgrade.weaponName = gun;
@@ -136,7 +129,7 @@ public class ProfileMessageBoxTests
 	[InlineData(false, 2, 10, 10, 2, false)]
 	public void EatFood(bool big, int packs, int energy, int energyAfter, int packsAfter, bool open)
 	{
-		Launch();
+		TestHost.StartQuiet();
 		string pack = big ? "energypackB" : "energypackS";
 		ProfileItemConfigs.GetItemData(pack).count = packs;
 		Profile.UpdateItem(pack);
@@ -157,7 +150,7 @@ public class ProfileMessageBoxTests
 	[Fact]
 	public void EatFoodWithNoneLeftRunsTheHookOnce()
 	{
-		Launch();
+		TestHost.StartQuiet();
 		int calls = 0;
 		MessageBoxEatFood.EatNoFoodAct = delegate { calls++; };
 		Open(30);
@@ -172,7 +165,7 @@ public class ProfileMessageBoxTests
 	[Fact]
 	public void EatFoodOnTheItemPageRefreshesItsCount()
 	{
-		Launch();
+		TestHost.StartQuiet();
 		ProfileItemConfigs.GetItemData("energypackS").count = 2;
 		Profile.Energy = 9;
 		M.mArsenalItem.itemName = "energypackS";
@@ -186,7 +179,7 @@ public class ProfileMessageBoxTests
 	[Fact]
 	public void LevelUpGivesThreeGoldAndFullEnergyOnShow()
 	{
-		Launch();
+		TestHost.StartQuiet();
 		Profile.Energy = 2;
 		Box.Show(40, 0, 0, 0);
 		Assert.Equal("33 10/10", M.mTopbar.goldLabel.text + " " + M.mTopbar.energyLabel.text);
@@ -205,7 +198,7 @@ public class ProfileMessageBoxTests
 	[InlineData("cash,x;nothing,3;grenade,1", 2000, 30, 20, 1)]
 	public void RewardGrantsEachKind(string reward, int cash, int gold, int silver, int grenades)
 	{
-		Launch();
+		TestHost.StartQuiet();
 		Open(100, msg: reward);
 		Assert.True(Active(Box.mReward));
 		Assert.Equal(gold.ToString(), M.mTopbar.goldLabel.text);
@@ -220,7 +213,7 @@ public class ProfileMessageBoxTests
 	[InlineData(false, 0)]
 	public void RateLowOkSendsMail(bool ok, int mails)
 	{
-		Launch();
+		TestHost.StartQuiet();
 		Open(140);
 		if (ok) Box.mRateLow.OKClick(); else Box.mRateLow.CancelClick();
 		Assert.Equal(mails, AndroidJavaObject.calls.Count(c => c.method == "sendMailToGM"));
@@ -232,7 +225,7 @@ public class ProfileMessageBoxTests
 	[InlineData(0, 30, 1)]
 	public void RefreshActivityTakesGold(int cost, int gold, int jewels)
 	{
-		Launch();
+		TestHost.StartQuiet();
 		Open(150, 1, cost);
 		Assert.Equal("花费 [ffffff]" + cost + "[-]宝石刷新活动", Box.mCoolDown.contentLabel.text);
 		Box.mCoolDown.OKClick();
@@ -245,7 +238,7 @@ public class ProfileMessageBoxTests
 	[Fact]
 	public void StartGameOffersEnergySalesWithoutEnergyElseSpendsOne()
 	{
-		Launch();
+		TestHost.StartQuiet();
 		Profile.Energy = 0;
 		M.mMission.StartGame();
 		TestHost.Frames(40);
@@ -267,7 +260,7 @@ public class ProfileMessageBoxTests
 	[InlineData("grenade", 2, "|grenade", "2")]
 	public void EquipItemIntoASlot(string item, int slot, string slots, string mark)
 	{
-		Launch();
+		TestHost.StartQuiet();
 		ProfileItemConfigs.GetItemData("inject").count = 1;
 		Profile.Item1Name = "bloodbox"; // none left: the box empties this slot
 		Profile.Item2Name = "inject";
@@ -305,7 +298,7 @@ public class ProfileMessageBoxTests
 	[InlineData(true, 301, false)]
 	public void HalloweenOfferEvery300sUntilGhostIsOwned(bool ghost, int seconds, bool shown)
 	{
-		Launch();
+		TestHost.StartQuiet();
 		ProfileGunData.GetGunData("Ghost").isOwned = ghost;
 		TestHost.Frames(seconds * 30 - 81);
 		Assert.Equal(shown, Active(Box.mHalloween));
@@ -317,7 +310,7 @@ public class ProfileMessageBoxTests
 	[InlineData(false, "20g 3g")]
 	public void EnergySalesPricesWithAndWithoutDiscount(bool withServer, string prices)
 	{
-		Launch(withServer);
+		TestHost.StartQuiet(withServer);
 		TestHost.RunUntil(() => !withServer || MenuShop.discountData.GetPropsDiscount("energypackB") > 0);
 		M.mEnergySales.Show();
 		Assert.Equal(prices, M.mEnergySales.PriceBig.text + " " + M.mEnergySales.PriceSmall.text);
@@ -331,7 +324,7 @@ public class ProfileMessageBoxTests
 	[InlineData(false, 2, 5, 2, 0, false)]
 	public void EnergySalesBuysAPack(bool big, int gold, int energy, int goldAfter, int packs, bool eat)
 	{
-		Launch(false);
+		TestHost.StartQuiet(false);
 		Profile.Gold = gold;
 		Profile.Energy = energy;
 		M.mEnergySales.Show();
@@ -351,7 +344,7 @@ public class ProfileMessageBoxTests
 	[Fact]
 	public void SavedValuesAreCheckedAndSurviveARestart()
 	{
-		Launch();
+		TestHost.StartQuiet();
 		Profile.UpdateGold(-5);
 		ProfileItemConfigs.GetItemData("grenade").count = 3;
 		Profile.UpdateItem("grenade");

@@ -20,7 +20,7 @@ public class SalesTests
 	[Fact]
 	public void DayOnceBundleShowsPackage14AndBuyIsUnpaid()
 	{
-		MenuTweenTests.QuietStart();
+		TestHost.StartQuiet();
 		int cash = Profile.Cash;
 		Host.Call(LeftBar, "DayOnceClick");
 		TestHost.Frames(15);
@@ -46,7 +46,7 @@ public class SalesTests
 	[InlineData(0, -1, "Menu/mPackageSales", MenuPackageSales.MTag, "priceLabel", "6元", "Menu/mGemSales", MenuGemSales.MTag)]
 	public void StartedSaleOpensAndGivesWayToTheOtherType(int type, int slot, string path, int tag, string label, string price, string other, int otherTag)
 	{
-		MenuTweenTests.QuietStart();
+		TestHost.StartQuiet();
 		SaleControl.StartSale(type, slot, 3 * 3600);
 		TestHost.Frames(15);
 		Assert.Equal(tag, Menu.INSTANCE.currentMenuTag);
@@ -71,7 +71,7 @@ public class SalesTests
 	[InlineData(0, 10900, true, false)]
 	public void CountdownTurnsRedAtTwoHoursAndClosesAtTheEnd(int type, int age, bool red, bool open)
 	{
-		MenuTweenTests.QuietStart();
+		TestHost.StartQuiet();
 		SaleControl.StartSale(type, 0, 3 * 3600);
 		TestHost.Frames(15);
 		SaleControl.packageStartTime = SaleControl.packageStartTime.AddSeconds(-age);
@@ -87,7 +87,7 @@ public class SalesTests
 	[Fact]
 	public void FestivalBundleClosesAtItsEndRunningAutoHideActOnce()
 	{
-		MenuTweenTests.QuietStart();
+		TestHost.StartQuiet();
 		PackageData festival = PackageDatas.alllist[8];
 		Assert.True(festival.dependOnFestival && festival.haveDuration);
 		festival.startDateValue = NoticeDatas.ApplicationNowTime.AddSeconds(2 - festival.duration);
@@ -115,7 +115,7 @@ public class SalesTests
 	[InlineData(2, true)]
 	public void NormalBundleMovesItsWordAndBuyClosesUnlessMultiBuy(int package, bool staysOpen)
 	{
-		MenuTweenTests.QuietStart();
+		TestHost.StartQuiet();
 		NormalPackSales sales = Open<NormalPackSales>("Menu/NormalPackSales");
 		Vector3 layout = new Vector3(5, 5, 0);
 		sales.word.transform.localPosition = layout;
@@ -138,7 +138,7 @@ public class SalesTests
 	[InlineData(1, "Menu/NormalPackSales", 4f)]
 	public void PaidPurchaseClearsTheSaleAndRecordsThePrice(int type, string path, float price)
 	{
-		MenuTweenTests.QuietStart();
+		TestHost.StartQuiet();
 		SaleControl.StartSale(type, 1, 3 * 3600);
 		if (path == "Menu/NormalPackSales")
 		{

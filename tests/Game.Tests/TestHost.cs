@@ -48,6 +48,20 @@ public static class TestHost
 		Host.Start();
 	}
 
+	/// <summary>
+	/// A launch once the server's time is in (or has failed), with the Halloween offer that opens on
+	/// the first frame closed: a quiet main screen.
+	/// </summary>
+	public static void StartQuiet(bool withServer = true)
+	{
+		Start(withServer);
+		RunUntil(() => !NoticeDatas.isOnload);
+		Frames(35);
+		MessageBox.INSTANCE.CancelClick();
+		Frames(35);
+		Assert.False(MessageBox.INSTANCE.rootObj.activeSelf);
+	}
+
 	public static void Frames(int n)
 	{
 		PlayerLoop.Frames(n, Host.Step);
