@@ -22,6 +22,7 @@ public static class Program
 		while ((line = Console.ReadLine()) != null && Host.Run(line))
 		{
 		}
+		Application.Quit();
 		server.Stop();
 	}
 }

@@ -106,10 +106,11 @@ namespace UnityEngine
 		}
 	}
 
-	// A real HTTP GET on a background task; coroutines that yield it resume once isDone.
+	// A real HTTP GET on a background task; coroutines that yield it resume once isDone. Like Unity's WWW it
+	// has no time-out of its own: a caller that wants one keeps its own clock.
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		static readonly HttpClient client = new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
 
 		volatile bool done;
 		byte[] data = new byte[0];

@@ -106,6 +106,14 @@ namespace UnityEngine
 			if (PlayerLoop.scenes.TryGetValue(name, out Action build)) build();
 			else Debug.LogError("Level '" + name + "' couldn't be loaded: no scene registered under that name.");
 		}
+
+		// As the player quits: OnApplicationQuit to the behaviours of active objects, then PlayerPrefs written.
+		public static void Quit()
+		{
+			foreach (MonoBehaviour b in PlayerLoop.behaviours.ToArray())
+				if (!b.destroyed && b.gameObject.activeInHierarchy) PlayerLoop.Message(b, "OnApplicationQuit");
+			PlayerPrefs.Save();
+		}
 	}
 
 	public static class Debug

@@ -30,11 +30,11 @@ public static class TestHost
 	}
 
 	/// <summary>
-	/// Quits (PlayerPrefs saved) and starts the game again on the same device.
+	/// Quits as the player does and starts the game again on the same device.
 	/// </summary>
 	public static void Restart(bool withServer = true)
 	{
-		PlayerPrefs.Save();
+		Application.Quit();
 		Launch(withServer);
 	}
 
