@@ -23,6 +23,24 @@ public class MenuArsenalItem : MenuAbs
 		}
 	}
 
+	/// <summary>
+	/// Buys one itemName for gold; MessageBox routes the confirmed purchase back to BuyItemEnd.
+	/// </summary>
+	public void BuyClick()
+	{
+		AudioManager.INSTANCE.Play("UI/button2");
+		ProfileItemData item = ProfileItemConfigs.GetItemData(itemName);
+		if (Profile.Gold >= item.cost)
+		{
+			MessageBox.BuyItemFromTag = TAG;
+			MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_ITEM, MessageBox.TYPE_GOLD, item.cost, item.index);
+		}
+		else
+		{
+			MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY, MessageBox.TYPE_GOLD, item.cost, 0);
+		}
+	}
+
 	public void BuyItemEnd()
 	{
 		ProfileItemConfigs.GetItemData(itemName).count++;

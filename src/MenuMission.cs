@@ -12,6 +12,24 @@ public class MenuMission : MenuAbs
 	public MenuOverlay overlay;
 
 	/// <summary>
+	/// The back key on the main screen closes an open message box, else offers to leave the game.
+	/// </summary>
+	void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape) && Menu.isTouchable && !Constants.isTutorial && Menu.INSTANCE.currentMenuTag == TAG)
+		{
+			if (MessageBox.INSTANCE.rootObj.activeSelf)
+			{
+				MessageBox.INSTANCE.BackClick();
+			}
+			else
+			{
+				AndroidExitBox.Show();
+			}
+		}
+	}
+
+	/// <summary>
 	/// A mission costs one energy; with none left the player is offered energy instead.
 	/// </summary>
 	public void StartGame()

@@ -49,4 +49,33 @@ public class MenuShop : MenuAbs
 			showEndDelegate(this);
 		}
 	}
+
+	/// <summary>
+	/// Closes the shop and gives back the menu underneath.
+	/// </summary>
+	public override void Hide()
+	{
+		gameObject.SetActive(false);
+		Menu.INSTANCE.ReverseTag();
+	}
+
+	public override void BackClick()
+	{
+		Hide();
+	}
+
+	void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape) && Menu.isTouchable && !Constants.isTutorial && Menu.INSTANCE.currentMenuTag == TAG)
+		{
+			if (MessageBox.INSTANCE.rootObj.activeSelf)
+			{
+				MessageBox.INSTANCE.BackClick();
+			}
+			else
+			{
+				BackClick();
+			}
+		}
+	}
 }

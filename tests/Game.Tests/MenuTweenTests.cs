@@ -47,6 +47,58 @@ public class MenuTweenTests
 	}
 
 	[Fact]
+	public void BackKeyOnTheMainScreenClosesTheBoxThenOffersTheExit()
+	{
+		TestHost.Start();
+		TestHost.Frames(35);
+		Assert.True(MessageBox.INSTANCE.mHalloween.gameObject.activeSelf);
+		Input.SetKeyDown(KeyCode.Escape);
+		TestHost.Frames(35);
+		Assert.False(MessageBox.INSTANCE.rootObj.activeSelf);
+		Assert.DoesNotContain(AndroidJavaObject.calls, c => c.className.EndsWith("ExitBox"));
+		Input.SetKeyDown(KeyCode.Escape);
+		TestHost.Frames(1);
+		Assert.Contains(AndroidJavaObject.calls, c => c.className.EndsWith("ExitBox"));
+	}
+
+	[Fact]
+	public void ShopOpenedForMissingGemsClosesWithTheBackKey()
+	{
+		TestHost.StartQuiet();
+		MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY, MessageBox.TYPE_GOLD, 50, 0);
+		TestHost.Frames(35);
+		MessageBox.INSTANCE.OKClick();
+		TestHost.Frames(35);
+		Assert.Equal(MenuShop.MTag, Menu.INSTANCE.currentMenuTag);
+		Assert.True(Menu.INSTANCE.mShop.goldPage.activeSelf);
+		Input.SetKeyDown(KeyCode.Escape);
+		TestHost.Frames(1);
+		Assert.False(Menu.INSTANCE.mShop.gameObject.activeSelf);
+		Assert.Equal(MenuMission.MTag, Menu.INSTANCE.currentMenuTag);
+		Assert.DoesNotContain(AndroidJavaObject.calls, c => c.className.EndsWith("ExitBox"));
+	}
+
+	[Fact]
+	public void ItemPageBuysForGemsOrOffersTheShop()
+	{
+		TestHost.StartQuiet();
+		Host.Call("Menu/mArsenalItem", "Show");
+		TestHost.Frames(1);
+		Host.Call("Menu/mArsenalItem", "BuyClick");
+		TestHost.Frames(35);
+		MessageBox.INSTANCE.OKClick();
+		Assert.Equal(30 - 5, Profile.Gold);
+		Assert.Equal("1", Menu.INSTANCE.mArsenalItem.countLabel.text);
+		TestHost.Frames(35);
+		Profile.Gold = 4;
+		Host.Call("Menu/mArsenalItem", "BuyClick");
+		TestHost.Frames(35);
+		MessageBox.INSTANCE.OKClick();
+		Assert.True(Menu.INSTANCE.mShop.goldPage.activeSelf);
+		Assert.Equal(1, ProfileItemConfigs.GetItemData("grenade").count);
+	}
+
+	[Fact]
 	public void LoadingOverlayStaysUntilEveryLoaderIsRemoved()
 	{
 		TestHost.StartQuiet();
