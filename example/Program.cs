@@ -110,14 +110,18 @@ public static class Host
 
 	/// <summary>
 	/// Calls the public method of that name on the object's first component that has one taking that
-	/// many arguments, converting the words to its parameter types.
+	/// many arguments or, when no root object has the name, the public static one of the game's class
+	/// of that name, converting the words to its parameter types ("null" passes null).
 	/// </summary>
 	public static object Call(string path, string method, params string[] args)
 	{
-		GameObject obj = Find(path);
-		foreach (MonoBehaviour component in obj.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.gameObject == obj))
+		Type game = typeof(Menu).Assembly.GetType(path);
+		GameObject obj = game != null && PlayerLoop.Roots().All(r => r.name != path) ? null : Find(path);
+		object[] targets = obj == null ? new object[] { null } : obj.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c.gameObject == obj).ToArray();
+		foreach (object target in targets)
 		{
-			MethodInfo info = component.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
+			MethodInfo info = (target == null ? game : target.GetType()).GetMethods()
+				.FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length && (target != null || m.IsStatic));
 			if (info != null)
 			{
 				ParameterInfo[] parameters = info.GetParameters();
@@ -125,9 +129,9 @@ public static class Host
 				for (int i = 0; i < args.Length; i++)
 				{
 					Type type = parameters[i].ParameterType;
-					values[i] = type.IsEnum ? Enum.Parse(type, args[i]) : Convert.ChangeType(args[i], type, CultureInfo.InvariantCulture);
+					values[i] = args[i] == "null" ? null : type.IsEnum ? Enum.Parse(type, args[i]) : Convert.ChangeType(args[i], type, CultureInfo.InvariantCulture);
 				}
-				return info.Invoke(component, values);
+				return info.Invoke(target, values);
 			}
 		}
 		throw new ArgumentException("no " + method + " with " + args.Length + " arguments on " + path);

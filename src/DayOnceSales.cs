@@ -32,7 +32,7 @@ public class DayOnceSales : MenuAbs
     public GameObject icon1;
     
     public PackageData data;
-    private int packageIndex = 14;
+    private int packageIndex = PackageDatas.DayOnceIndex;
 
     Vector3 savedWordPosition;
 

@@ -6,26 +6,26 @@ using UnityEngine;
 public class LeftBar : MonoBehaviour
 {
     public GameObject saleButton;
+    public GameObject dayOnceButton;
     public DayOnceSales dayOnceSales;
     public NormalPackSales normalPackSales;
 
     /// <summary>
-    /// The sale button shows only while a sale is running.
+    /// The sale button shows only while a sale has time left; the day-once button only until
+    /// that day's bundle is bought.
     /// </summary>
     public void Refresh()
     {
-        saleButton.SetActive(SaleControl.current != null);
+        saleButton.SetActive(SaleControl.IsRunning());
+        dayOnceButton.SetActive(!Profile.dayOnceBoughtDay.Equals(Profile.Today()));
     }
 
     /// <summary>
-    /// Catches sales started, bought or loaded while nobody called Refresh.
+    /// Catches sales started, bought, loaded or ended, and a new day, while nobody called Refresh.
     /// </summary>
     void Update()
     {
-        if (saleButton.activeSelf != (SaleControl.current != null))
-        {
-            Refresh();
-        }
+        Refresh();
     }
 
     public void DayOnceClick()
@@ -35,13 +35,19 @@ public class LeftBar : MonoBehaviour
 
     public void PackClick(int packageIndex)
     {
-        normalPackSales.currentData = PackageDatas.alllist[packageIndex];
+        PackageData data = PackageDatas.alllist[packageIndex];
+        // A festival bundle whose window has ended would close before it opened.
+        if (data.haveDuration && (NoticeDatas.ApplicationNowTime - data.startDateValue).TotalSeconds >= data.duration)
+        {
+            return;
+        }
+        normalPackSales.currentData = data;
         normalPackSales.Show();
     }
 
     public void SaleClick()
     {
-        if (SaleControl.current == null)
+        if (!SaleControl.IsRunning())
         {
             return;
         }

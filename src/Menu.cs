@@ -37,12 +37,29 @@ public class Menu : MonoBehaviour
 		INSTANCE = this;
 		Profile.Load();
 		AndroidSystem.SetUP();
-		IabController.paidAct = MoneyRecords.INSTANCE.RecordPurchase;
+		IabController.paidAct = Paid;
 		// Every menu under this one reports the end of its opening tween here.
 		foreach (MenuAbs menu in GetComponentsInChildren<MenuAbs>(true))
 		{
 			menu.showEndDelegate = ShowEnd;
 		}
+	}
+
+	/// <summary>
+	/// A paid purchase is recorded for the recharge events and what was bought is granted: a
+	/// package's rewards, or the gem offer's amount, doubled by the buy-one-get-one gem sale.
+	/// </summary>
+	void Paid(string type, int index)
+	{
+		MoneyRecords.INSTANCE.RecordPurchase(type, index);
+		if (type == "package" && index == PackageDatas.DayOnceIndex)
+		{
+			Profile.dayOnceBoughtDay = Profile.Today();
+			Profile.UpdateDayOnce();
+		}
+		string reward = type == "package" ? PackageDatas.alllist[index].rewardString
+			: "gold," + CurrencyDatas.gemist[index].amount * (IabController.saleAmount == 1 ? 2 : 1);
+		MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, reward);
 	}
 
 	void ShowEnd(MenuAbs menu)
@@ -72,11 +89,12 @@ public class Menu : MonoBehaviour
 		{
 			return;
 		}
-		if (MenuGemSales.showGem && SaleControl.current != null)
+		// A queued sale that ended meanwhile would close before it opened.
+		if (MenuGemSales.showGem && SaleControl.IsRunning())
 		{
 			mGemSales.Show(SaleControl.current.index);
 		}
-		else if (MenuPackageSales.showPack && SaleControl.current != null)
+		else if (MenuPackageSales.showPack && SaleControl.IsRunning())
 		{
 			mPackageSales.Show(SaleControl.current.index);
 		}

@@ -22,6 +22,10 @@ public class Profile
 	public static bool notificationEnable = true;
 	public static bool isRated;
 	/// <summary>
+	/// The day (Today) the day-once bundle was last bought.
+	/// </summary>
+	public static string dayOnceBoughtDay = string.Empty;
+	/// <summary>
 	/// Claim state per achievement row and type (0–10); 1 means claimed.
 	/// </summary>
 	public static int[,] achivRewardState = new int[ProfileAchiveRewardDatas.ROWS, 11];
@@ -51,6 +55,7 @@ public class Profile
 		}
 		notificationEnable = GetInt("notification", 1) == 1;
 		isRated = GetInt("rated", 0) == 1;
+		dayOnceBoughtDay = GetString("dayOnceDay", string.Empty);
 		string[] states = GetString("achivState", string.Empty).Split(',');
 		for (int i = 0; i < states.Length && i < achivRewardState.Length; i++)
 		{
@@ -119,6 +124,19 @@ public class Profile
 	{
 		SetString("achivState", string.Join(",", achivRewardState.Cast<int>()));
 		SetString("achivCounters", string.Join(",", achivCounters));
+	}
+
+	public static void UpdateDayOnce()
+	{
+		SetString("dayOnceDay", dayOnceBoughtDay);
+	}
+
+	/// <summary>
+	/// Today by the application clock (the server's, once its time is in).
+	/// </summary>
+	public static string Today()
+	{
+		return NoticeDatas.ApplicationNowTime.ToString("yyyy-MM-dd");
 	}
 
 	public static void SetSaleData()

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The running time-limited sale (saleType 0 package, 1 gem; index is the pop-up slot; duration in
-/// seconds from packageStartTime). An expired sale stays until a pop-up sees it expired.
+/// seconds from packageStartTime). An expired sale stays saved; IsRunning tells whether it has time left.
 /// </summary>
 public class SaleControl
 {
@@ -38,6 +38,14 @@ public class SaleControl
         {
             MenuPackageSales.showPack = true;
         }
+    }
+
+    /// <summary>
+    /// A sale has time left, measured as the sale pop-ups measure it.
+    /// </summary>
+    public static bool IsRunning()
+    {
+        return current != null && (NoticeDatas.ApplicationNowTime - packageStartTime).TotalSeconds < current.duration;
     }
 
     public static void Save()

@@ -65,7 +65,7 @@ public class MenuTweenTests
 	public void ShopOpenedForMissingGemsClosesWithTheBackKey()
 	{
 		TestHost.StartQuiet();
-		MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY, MessageBox.TYPE_GOLD, 50, 0);
+		Host.Call("MessageBox", "Show", "0", "1", "50", "0", "null");
 		TestHost.Frames(35);
 		MessageBox.INSTANCE.OKClick();
 		TestHost.Frames(35);

@@ -17,8 +17,9 @@ public class SalesTests
 		return Host.Find(path).GetComponent<T>();
 	}
 
+	// Unpaid, nothing is granted; paid, the bundle is granted and its button is gone until the next day.
 	[Fact]
-	public void DayOnceBundleShowsPackage14AndBuyIsUnpaid()
+	public void DayOnceBundleShowsPackage14AndCanBeBoughtOnceADay()
 	{
 		TestHost.StartQuiet();
 		int cash = Profile.Cash;
@@ -36,7 +37,61 @@ public class SalesTests
 		Assert.Equal(MenuMission.MTag, Menu.INSTANCE.currentMenuTag);
 		Assert.Equal(cash, Profile.Cash);
 		Assert.Equal(0f, PaidAroundNow());
+		GameObject button = Host.Find(LeftBar + "/dayOnceButton");
+		Assert.True(button.activeSelf);
+		IabController.SetPaidForTest(true);
+		Host.Call(LeftBar, "DayOnceClick");
+		TestHost.Frames(15);
+		Host.Call("Menu/DayOnceSales", "BuyClick");
+		TestHost.Frames(1);
+		Assert.Equal(cash + 2500, Profile.Cash);
+		Assert.False(button.activeSelf);
 		Assert.Empty(PlayerLoop.exceptions);
+		TestHost.Restart();
+		TestHost.RunUntil(() => !NoticeDatas.isOnload);
+		Assert.False(Host.Find(LeftBar + "/dayOnceButton").activeSelf);
+		NoticeDatas.ApplicationLaunchTime = NoticeDatas.ApplicationLaunchTime.AddDays(1);
+		TestHost.Frames(1);
+		Assert.True(Host.Find(LeftBar + "/dayOnceButton").activeSelf);
+	}
+
+	// Once the sale's time is up its button goes, and neither it nor an ended festival bundle opens.
+	[Fact]
+	public void EndedSaleLeavesNoButtonAndOpensNothing()
+	{
+		TestHost.StartQuiet();
+		Host.Call("SaleControl", "StartSale", "1", "2", "2");
+		TestHost.Frames(15);
+		Assert.Equal(MenuGemSales.MTag, Menu.INSTANCE.currentMenuTag);
+		Assert.True(Host.Find(LeftBar + "/saleButton").activeSelf);
+		TestHost.Frames(60);
+		Assert.False(Host.Find(LeftBar + "/saleButton").activeSelf);
+		Host.Call(LeftBar, "SaleClick");
+		PackageData festival = PackageDatas.alllist[8];
+		festival.startDateValue = NoticeDatas.ApplicationNowTime.AddSeconds(-festival.duration);
+		Host.Call(LeftBar, "PackClick", "8");
+		TestHost.Frames(15);
+		Assert.False(Host.Find("Menu/mGemSales").activeSelf);
+		Assert.False(Host.Find("Menu/NormalPackSales").activeSelf);
+		Assert.Equal(MenuMission.MTag, Menu.INSTANCE.currentMenuTag);
+		Assert.True(Menu.isTouchable);
+		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	// Every festival bundle counts down its own window, not the one shown before it.
+	[Fact]
+	public void FestivalBundlesShowTheirOwnCountdown()
+	{
+		TestHost.StartQuiet();
+		foreach (PackageData festival in PackageDatas.alllist.FindAll(p => p.dependOnFestival))
+		{
+			festival.startDateValue = NoticeDatas.ApplicationNowTime;
+			Host.Call(LeftBar, "PackClick", festival.packageIndex.ToString());
+			TestHost.Frames(15);
+			Assert.Equal(CommonTools.FormatTime((int)festival.duration), Host.Find("Menu/NormalPackSales/timeLabel").GetComponent<UILabel>().text);
+			Host.Call("Menu/NormalPackSales", "CloseClick");
+			TestHost.Frames(15);
+		}
 	}
 
 	// A started sale opens on the main screen on the nearest slot (gem slot 9 is gemist[6], 518;
@@ -131,18 +186,19 @@ public class SalesTests
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Gem slot 1 is gemist[2] (30); package slot 1 is package 3 (12); bundle 6 costs 4.
+	// Gem slot 1 is gemist[2] (30 for 330 gems, doubled by the gem sale); package slot 1 is package 3
+	// (12 for 50 gems); bundle 0 costs 6 for 20 gems.
 	[Theory]
-	[InlineData(1, "Menu/mGemSales", 30f)]
-	[InlineData(0, "Menu/mPackageSales", 12f)]
-	[InlineData(1, "Menu/NormalPackSales", 4f)]
-	public void PaidPurchaseClearsTheSaleAndRecordsThePrice(int type, string path, float price)
+	[InlineData(1, "Menu/mGemSales", 30f, 30 + 660)]
+	[InlineData(0, "Menu/mPackageSales", 12f, 30 + 50)]
+	[InlineData(1, "Menu/NormalPackSales", 6f, 30 + 20)]
+	public void PaidPurchaseGrantsItClearsTheSaleAndRecordsThePrice(int type, string path, float price, int gold)
 	{
 		TestHost.StartQuiet();
 		SaleControl.StartSale(type, 1, 3 * 3600);
 		if (path == "Menu/NormalPackSales")
 		{
-			Host.Call(LeftBar, "PackClick", "6");
+			Host.Call(LeftBar, "PackClick", "0");
 		}
 		TestHost.Frames(15);
 		IabController.SetPaidForTest(true);
@@ -151,9 +207,12 @@ public class SalesTests
 		Assert.Null(SaleControl.current);
 		Assert.False(Host.Find(LeftBar + "/saleButton").activeSelf);
 		Assert.Equal(price, PaidAroundNow());
+		Assert.Equal(gold, Profile.Gold);
+		Assert.Equal(gold.ToString(), Menu.INSTANCE.mTopbar.goldLabel.text);
 		Assert.Empty(PlayerLoop.exceptions);
 		TestHost.Restart();
 		Assert.Null(SaleControl.current);
+		Assert.Equal(gold, Profile.Gold);
 	}
 
 	[Theory]
