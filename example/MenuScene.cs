@@ -24,8 +24,8 @@ public static class MenuScene
 		mission.overlay = Add<MenuOverlay>(menuObj, "MenuOverlay");
 		Fill(mission.leftbar, mission.leftbar.transform);
 		Fill(mission, mission.transform);
-		Add<ChinaAct>(mission.gameObject, "rechargeAct").type = NoticeType.RECHARGE;
-		Add<ChinaAct>(mission.gameObject, "consumeAct").type = NoticeType.CONSUME;
+		mission.rechargeAct.type = NoticeType.RECHARGE;
+		mission.consumeAct.type = NoticeType.CONSUME;
 		Fill(menu, menu.transform);
 
 		MenuNotice notice = menu.mMenuNotice;

@@ -60,6 +60,18 @@ public class ChinaAct : MonoBehaviour
         newObject.SetActive(haveNew);
     }
 
+    /// <summary>
+    /// Once the notices are in, true while the event of this entry's type runs by the server's
+    /// clock.
+    /// </summary>
+    public bool IsRunning()
+    {
+        NoticeProgressData data = GetData();
+        System.DateTime now = NoticeDatas.ApplicationNowTime;
+        return data != null && now >= NoticeDatas.GetApplicationDate(long.Parse(data.startTime))
+            && now < NoticeDatas.GetApplicationDate(long.Parse(data.endTime));
+    }
+
     public void SetActAvailable(bool available)
     {
         gameObject.SetActive(available);

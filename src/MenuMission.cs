@@ -10,12 +10,17 @@ public class MenuMission : MenuAbs
 
 	public LeftBar leftbar;
 	public MenuOverlay overlay;
+	public ChinaAct rechargeAct;
+	public ChinaAct consumeAct;
 
 	/// <summary>
-	/// The back key on the main screen closes an open message box, else offers to leave the game.
+	/// The event entries show only while their events run. The back key on the main screen closes
+	/// an open message box, else offers to leave the game.
 	/// </summary>
 	void Update()
 	{
+		rechargeAct.SetActAvailable(rechargeAct.IsRunning());
+		consumeAct.SetActAvailable(consumeAct.IsRunning());
 		if (Input.GetKeyDown(KeyCode.Escape) && Menu.isTouchable && !Constants.isTutorial && Menu.INSTANCE.currentMenuTag == TAG)
 		{
 			if (MessageBox.INSTANCE.rootObj.activeSelf)

@@ -205,4 +205,23 @@ public class NoticeTests
 		TestHost.RunUntil(() => NoticeController.isWebTextLoaded);
 		Assert.False(NoticeDatas.HaveNewNotice);
 	}
+
+	// Events 4 and 5 run from 2026-01-01 to 2030-01-01, server time; with no notices there is no event.
+	[Theory]
+	[InlineData(true, 0, true)]
+	[InlineData(true, -3650, false)]
+	[InlineData(true, 3650, false)]
+	[InlineData(false, 0, false)]
+	public void EventEntryShowsOnlyWhileItsEventRuns(bool withServer, int days, bool shows)
+	{
+		TestHost.Start(withServer);
+		TestHost.Frames(1);
+		Assert.False(Host.Find("Menu/mMission/rechargeAct").activeSelf);
+		TestHost.RunUntil(() => NoticeController.isWebTextLoaded);
+		NoticeDatas.ApplicationLaunchTime = NoticeDatas.ApplicationLaunchTime.AddDays(days);
+		TestHost.Frames(1);
+		Assert.Equal(shows, Host.Find("Menu/mMission/rechargeAct").activeSelf);
+		Assert.Equal(shows, Host.Find("Menu/mMission/consumeAct").activeSelf);
+		Assert.Empty(PlayerLoop.exceptions);
+	}
 }
