@@ -38,7 +38,7 @@ public class PackageDatas
         Festival(Add("端午礼包", "端午限定！", "zongzi,10;silver,50", 8), new DateTime(2027, 6, 5), 10);
         Add("战斗礼包", "战斗必备！", "grenade,5;inject,5;bullet,5", 6);
         Add("土豪礼包", "超值大礼！", "gold,2000;cash,500000", 198);
-        // DayOnceIndex (14).
+        // DayOnceIndex: the day-once bundle.
         Add("每日特惠", "每天只能购买一次！", "gold,20;cash,2500", 1);
     }
 
