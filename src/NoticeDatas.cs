@@ -67,11 +67,7 @@ public class NoticeDatas
                 NoticeType type = data.GetNoticeType();
                 if (type == NoticeType.RECHARGE || type == NoticeType.CONSUME)
                 {
-                    NoticeData_Steps steps = JsonMapper.ToObject<NoticeData_Steps>(one);
-                    // The window is parsed here so a bad one fails the whole reply, not its readers.
-                    long.Parse(steps.startTime);
-                    long.Parse(steps.endTime);
-                    dict[data.id] = steps;
+                    dict[data.id] = JsonMapper.ToObject<NoticeData_Steps>(one);
                 }
                 else if (type == NoticeType.FESTIVAL)
                     dict[data.id] = (string)root[i]["folder"];

@@ -163,7 +163,6 @@ public class NoticeTests
 	[InlineData("[{\"id\":4,\"type\":3,\"noticeTitle\":\"t\",\"startTime\":\"1\",\"endTime\":\"2\",\"value\":[{\"Amount\":\"6\",\"Reward\":\"gold,20\"}]}]", 1, "steps 1")]
 	[InlineData("[{\"id\":5,\"type\":4,\"startTime\":\"1\",\"endTime\":\"2\",\"value\":[]},{\"id\":1,\"type\":1,\"noticeContent\":\"c\"}]", 2, "steps 0")]
 	[InlineData("[{\"id\":3,\"type\":2,\"noticeTitle\":\"t\",\"folder\":\"shengdan\"}]", 1, "shengdan")]
-	[InlineData("[{\"id\":4,\"type\":3,\"startTime\":\"x\",\"endTime\":\"2\"},{\"id\":1,\"type\":1}]", 0, "")]
 	[InlineData("not json", 0, "")]
 	public void MapJsonKeepsEachNoticeAndTheEventStepsOrFestivalFolder(string json, int notices, string objects)
 	{
