@@ -1,4 +1,3 @@
-using System;
 using LitJson;
 using UnityEngine;
 
@@ -18,18 +17,11 @@ public class ChinaConfigure
         if (isLoaded)
             return;
         isLoaded = true;
-        try
-        {
-            TextAsset asset = Resources.Load<TextAsset>("china_configure");
-            JsonData data = JsonMapper.ToObject(asset.text);
-            GameName = (string)data["GameName"];
-            VersionName = (string)data["VersionName"];
-            HaveQQ = (bool)data["HaveQQ"];
-            HaveWeiXin = (bool)data["HaveWeiXin"];
-        }
-        catch (Exception e)
-        {
-            Debug.Log("ChinaConfigure: " + e.Message);
-        }
+        TextAsset asset = Resources.Load<TextAsset>("china_configure");
+        JsonData data = JsonMapper.ToObject(asset.text);
+        GameName = (string)data["GameName"];
+        VersionName = (string)data["VersionName"];
+        HaveQQ = (bool)data["HaveQQ"];
+        HaveWeiXin = (bool)data["HaveWeiXin"];
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using LitJson;
 using UnityEngine;
 
@@ -19,15 +18,7 @@ public class ContactData
     /// </summary>
     public static void LoadContactData()
     {
-        ContactData data = null;
-        try
-        {
-            data = JsonMapper.ToObject<ContactData>(PlayerPrefs.GetString(Key, string.Empty));
-        }
-        catch (Exception e)
-        {
-            Debug.Log("ContactData: " + e.Message);
-        }
+        ContactData data = JsonMapper.ToObject<ContactData>(PlayerPrefs.GetString(Key, string.Empty));
         NoticeDatas.contactData = data != null ? data : new ContactData();
     }
 

@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using LitJson;
-using UnityEngine;
 
 /// <summary>
 /// The server's shop discounts: item name → discount (0.25 makes the price cost / 1.25).
@@ -11,19 +9,11 @@ public class DiscountData
     public Dictionary<string, double> props = new Dictionary<string, double>();
 
     /// <summary>
-    /// Never null: an empty DiscountData on empty or bad text.
+    /// Never null: an empty DiscountData on empty text.
     /// </summary>
     public static DiscountData MapJson(string json)
     {
-        DiscountData data = null;
-        try
-        {
-            data = JsonMapper.ToObject<DiscountData>(json);
-        }
-        catch (Exception e)
-        {
-            Debug.Log("DiscountData: " + e.Message);
-        }
+        DiscountData data = JsonMapper.ToObject<DiscountData>(json);
         if (data == null)
             data = new DiscountData();
         if (data.props == null)

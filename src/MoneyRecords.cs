@@ -97,16 +97,7 @@ public class MoneyRecords
 
     private static List<string> Load(string key)
     {
-        try
-        {
-            List<string> list = JsonMapper.ToObject<List<string>>(PlayerPrefs.GetString(key, string.Empty));
-            if (list != null)
-                return list;
-        }
-        catch (Exception e)
-        {
-            Debug.Log("MoneyRecords: " + e.Message);
-        }
-        return new List<string>();
+        List<string> list = JsonMapper.ToObject<List<string>>(PlayerPrefs.GetString(key, string.Empty));
+        return list != null ? list : new List<string>();
     }
 }

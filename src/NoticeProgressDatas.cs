@@ -22,16 +22,9 @@ public class NoticeProgressDatas
             if (instance == null)
             {
                 instance = new NoticeProgressDatas();
-                try
-                {
-                    List<NoticeProgressData> saved = JsonMapper.ToObject<List<NoticeProgressData>>(PlayerPrefs.GetString(Key, string.Empty));
-                    if (saved != null)
-                        instance.list = saved;
-                }
-                catch (Exception e)
-                {
-                    Debug.Log("NoticeProgressDatas: " + e.Message);
-                }
+                List<NoticeProgressData> saved = JsonMapper.ToObject<List<NoticeProgressData>>(PlayerPrefs.GetString(Key, string.Empty));
+                if (saved != null)
+                    instance.list = saved;
             }
             return instance;
         }
