@@ -47,7 +47,8 @@ public class NoticeDatas
     }
 
     /// <summary>
-    /// Reads a JSON array of notices. Empty or bad text leaves no notices; it never throws.
+    /// Reads a JSON array of notices. Empty text (nothing cached) is no notices; bad text logs and
+    /// leaves none; it never throws.
     /// </summary>
     public static void MapJson(string json)
     {
@@ -55,7 +56,7 @@ public class NoticeDatas
         Dictionary<int, object> dict = new Dictionary<int, object>();
         try
         {
-            JsonData root = JsonMapper.ToObject(json);
+            JsonData root = JsonMapper.ToObject(json == string.Empty ? "[]" : json);
             for (int i = 0; i < root.Count; i++)
             {
                 string one = root[i].ToJson();

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -169,6 +170,24 @@ public class NoticeTests
 		NoticeDatas.MapJson(json);
 		Assert.Equal(notices, NoticeDatas.dataList.Count);
 		Assert.Equal(objects, string.Join(",", NoticeDatas.msgObjectDict.Values.Select(v => v is NoticeData_Steps ? "steps " + ((NoticeData_Steps)v).value.Length : v)));
+	}
+
+	[Fact]
+	public void AFreshStartReadsNothingCachedAsNoNoticesWithoutAnErrorLine()
+	{
+		TextWriter stdout = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			TestHost.Start(withServer: false);
+		}
+		finally
+		{
+			Console.SetOut(stdout);
+		}
+		Assert.Empty(NoticeDatas.dataList);
+		Assert.DoesNotContain("MapJson", log.ToString());
 	}
 
 	[Fact]
