@@ -57,17 +57,10 @@ namespace UnityEngine
 		internal AudioClip() { }
 	}
 
-	// Plays nothing: only keeps the state the callers read.
+	// Plays nothing.
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public bool loop;
-
-		public bool isPlaying { get; private set; }
-
-		public void Play() { isPlaying = clip != null; }
-
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 
 		public void PlayOneShot(AudioClip clip) { }
 	}

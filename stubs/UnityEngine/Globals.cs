@@ -112,8 +112,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Console.WriteLine(Text(message)); }
 
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + Text(message)); }
-
 		public static void LogError(object message) { Console.WriteLine("Error: " + Text(message)); }
 
 		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
@@ -193,7 +191,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
 		{

@@ -53,12 +53,6 @@ namespace UnityEngine
 			else obj.destroyed = true;
 		}
 
-		public static void Destroy(Object obj, float t)
-		{
-			if (IsNull(obj)) return;
-			PlayerLoop.delayed.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
-		}
-
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj is Component c ? c.gameObject : obj as GameObject;
@@ -79,11 +73,6 @@ namespace UnityEngine
 			Object copy = (Object)original.MemberwiseClone();
 			copy.name = original.name + "(Clone)";
 			return copy;
-		}
-
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Instantiate((Object)original);
 		}
 	}
 
@@ -156,12 +145,6 @@ namespace UnityEngine
 			foreach (Component c in components)
 				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
-		}
-
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>(false);
-			return all.Length > 0 ? all[0] : default(T);
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -277,8 +260,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 

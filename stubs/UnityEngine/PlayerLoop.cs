@@ -126,7 +126,6 @@ namespace UnityEngine
 		internal static readonly List<GameObject> roots = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly List<KeyValuePair<Object, float>> delayed = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
 		// Scene builders by level name; Application.LoadLevel runs them.
@@ -149,8 +148,6 @@ namespace UnityEngine
 		{
 			Time.Advance(step);
 			Input.NextFrame();
-			foreach (KeyValuePair<Object, float> d in delayed.ToArray())
-				if (Time.time >= d.Value) { delayed.Remove(d); Object.Destroy(d.Key); }
 			behaviours.RemoveAll(b => b.destroyed);
 
 			// (1) Awake / OnEnable / OnDisable until nothing changes.
@@ -217,7 +214,6 @@ namespace UnityEngine
 			roots.Clear();
 			behaviours.Clear();
 			coroutines.Clear();
-			delayed.Clear();
 			Time.Reset();
 			Input.Reset();
 			GUI.labels.Clear();

@@ -16,7 +16,7 @@ public class LayoutTests
 
 	static void Near(Vector3 expected, Vector3 actual)
 	{
-		Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"{actual.x} {actual.y} {actual.z}");
+		Assert.True((expected - actual).magnitude < 0.01f, $"{actual.x} {actual.y} {actual.z}");
 	}
 
 	// A launch clears the screen to 1280x720; the helpers re-apply on their next Update.
