@@ -136,6 +136,7 @@ public class NoticeTests
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
+	// The server's discount of 0.25 on the big pack makes 20 gold 16.
 	[Theory]
 	[InlineData(true, "16g")]
 	[InlineData(false, "20g")]

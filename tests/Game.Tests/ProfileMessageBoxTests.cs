@@ -304,18 +304,6 @@ public class ProfileMessageBoxTests
 		Assert.Equal(shown, Active(Box.mHalloween));
 	}
 
-	// The server's discount of 0.25 on the big pack makes 20 gold 16.
-	[Theory]
-	[InlineData(true, "16g 3g")]
-	[InlineData(false, "20g 3g")]
-	public void EnergySalesPricesWithAndWithoutDiscount(bool withServer, string prices)
-	{
-		TestHost.StartQuiet(withServer);
-		TestHost.RunUntil(() => !withServer || MenuShop.discountData.GetPropsDiscount("energypackB") > 0);
-		M.mEnergySales.Show();
-		Assert.Equal(prices, M.mEnergySales.PriceBig.text + " " + M.mEnergySales.PriceSmall.text);
-	}
-
 	// Bought below max energy, the eat-food box opens; with too little gold the shop opens on gold.
 	[Theory]
 	[InlineData(true, 30, 5, 10, 1, true)]
