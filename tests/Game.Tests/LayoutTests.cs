@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -166,11 +167,16 @@ public class LayoutTests
 		TestHost.Start();
 		GameObject badge = Host.Find("MonthCardController/MonthCardButton/newObject");
 		Assert.False(badge.activeSelf);
-		// The card runs until 2100 and today's reward is unclaimed.
+		// The card runs until 2100 and today's reward is unclaimed; the start loads it once the time is in.
 		PlayerPrefs.SetString("monthCardEnd", "4102444800000");
-		Host.Call("MonthCardController", "LoadData");
+		TestHost.RunUntil(() => NoticeController.isWebTextLoaded);
 		TestHost.Frames(31);
 		Assert.True(badge.activeSelf);
+		// A card that ended yesterday has no reward left.
+		PlayerPrefs.SetString("monthCardEnd", (DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 86400000L).ToString());
+		Host.Call("MonthCardController", "LoadData");
+		TestHost.Frames(31);
+		Assert.False(badge.activeSelf);
 		PlayerPrefs.DeleteKey("monthCardEnd");
 		Host.Call("MonthCardController", "LoadData");
 		TestHost.Frames(31);

@@ -150,18 +150,6 @@ public class NoticeTests
 	}
 
 	[Theory]
-	[InlineData(10, true)]
-	[InlineData(-1, false)]
-	public void MonthCardBadgeShowsWhileARewardCanBeReceived(int daysLeft, bool badge)
-	{
-		TestHost.Start();
-		PlayerPrefs.SetString("monthCardEnd", (DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + daysLeft * 86400000L).ToString());
-		TestHost.RunUntil(() => NoticeController.isWebTextLoaded);
-		TestHost.Frames(31);
-		Assert.Equal(badge, Host.Find("MonthCardController/MonthCardButton").GetComponent<MonthCardButton>().newObject.activeSelf);
-	}
-
-	[Theory]
 	[InlineData("[{\"id\":4,\"type\":3,\"noticeTitle\":\"t\",\"startTime\":\"1\",\"endTime\":\"2\",\"value\":[{\"Amount\":\"6\",\"Reward\":\"gold,20\"}]}]", 1, "steps 1")]
 	[InlineData("[{\"id\":5,\"type\":4,\"startTime\":\"1\",\"endTime\":\"2\",\"value\":[]},{\"id\":1,\"type\":1,\"noticeContent\":\"c\"}]", 2, "steps 0")]
 	[InlineData("[{\"id\":3,\"type\":2,\"noticeTitle\":\"t\",\"folder\":\"shengdan\"}]", 1, "shengdan")]
