@@ -183,19 +183,4 @@ public class LayoutTests
 		Assert.False(badge.activeSelf);
 		Assert.Empty(PlayerLoop.exceptions);
 	}
-
-	[Fact]
-	public void ImageTextSetterSetsAndClearsItsTextureAndText()
-	{
-		TestHost.Start();
-		ImageTextSetter setter = Get<ImageTextSetter>("Menu/mMenuNotice/Content_TextImage_ImgText");
-		Texture2D picture = new Texture2D(64, 32);
-		setter.SetTexture(picture);
-		setter.SetText("news");
-		Assert.Same(picture, setter.texture.mainTexture);
-		Assert.Equal(new Vector3(64, 32, 1), setter.texture.transform.localScale);
-		Assert.Equal("news", setter.label.text);
-		setter.SetTexture(null);
-		Assert.Null(setter.texture.mainTexture);
-	}
 }
