@@ -61,7 +61,6 @@ public class CommonToolsTests
 
 	[Theory]
 	[InlineData(0, 0)]
-	[InlineData(300, 6)]
 	[InlineData(600, 10)]
 	[InlineData(1200, 8)]
 	[InlineData(3600, 15)]

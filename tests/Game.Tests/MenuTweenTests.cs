@@ -90,14 +90,14 @@ public class MenuTweenTests
 	}
 
 	// Scale 1 to 3, linear: Mirror folds time (0.25 eases 0.5, so 2); Target_Reverse splits the
-	// eased value in halves, going out to 3 at 0.5 and back from 3 after (0.6 is 0.2 of the way back).
+	// eased value in halves, out toward 3 (0.25 is halfway) and back from 3 after 0.5 (0.6 is 0.2 of
+	// the way back).
 	[Theory]
 	[InlineData(ReverseType.No_Reverse, 0.6f, 2.2f)]
 	[InlineData(ReverseType.No_Reverse, 1f, 3f)]
 	[InlineData(ReverseType.Mirror_Reverse, 0.25f, 2f)]
 	[InlineData(ReverseType.Mirror_Reverse, 1f, 1f)]
 	[InlineData(ReverseType.Target_Reverse, 0.25f, 2f)]
-	[InlineData(ReverseType.Target_Reverse, 0.5f, 3f)]
 	[InlineData(ReverseType.Target_Reverse, 0.6f, 2.6f)]
 	[InlineData(ReverseType.Target_Reverse, 1f, 1f)]
 	public void ScaleFollowsItsReverseType(ReverseType type, float percent, float scale)

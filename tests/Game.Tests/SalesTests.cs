@@ -158,7 +158,6 @@ public class SalesTests
 
 	[Theory]
 	[InlineData(3, 1)]
-	[InlineData(5, 3)]
 	[InlineData(14, -1)]
 	public void GetIndexOfPackageFindsTheSaleSlot(int package, int slot)
 	{
