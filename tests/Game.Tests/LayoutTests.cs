@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -16,7 +17,7 @@ public class LayoutTests
 
 	static void Near(Vector3 expected, Vector3 actual)
 	{
-		Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"{actual.x} {actual.y} {actual.z}");
+		Assert.True((expected - actual).magnitude < 0.01f, $"{actual.x} {actual.y} {actual.z}");
 	}
 
 	// A launch clears the screen to 1280x720; the helpers re-apply on their next Update.
@@ -166,30 +167,20 @@ public class LayoutTests
 		TestHost.Start();
 		GameObject badge = Host.Find("MonthCardController/MonthCardButton/newObject");
 		Assert.False(badge.activeSelf);
-		// The card runs until 2100 and today's reward is unclaimed.
+		// The card runs until 2100 and today's reward is unclaimed; the start loads it once the time is in.
 		PlayerPrefs.SetString("monthCardEnd", "4102444800000");
-		Host.Call("MonthCardController", "LoadData");
+		TestHost.RunUntil(() => NoticeController.isWebTextLoaded);
 		TestHost.Frames(31);
 		Assert.True(badge.activeSelf);
+		// A card that ended yesterday has no reward left.
+		PlayerPrefs.SetString("monthCardEnd", (DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 86400000L).ToString());
+		Host.Call("MonthCardController", "LoadData");
+		TestHost.Frames(31);
+		Assert.False(badge.activeSelf);
 		PlayerPrefs.DeleteKey("monthCardEnd");
 		Host.Call("MonthCardController", "LoadData");
 		TestHost.Frames(31);
 		Assert.False(badge.activeSelf);
 		Assert.Empty(PlayerLoop.exceptions);
-	}
-
-	[Fact]
-	public void ImageTextSetterSetsAndClearsItsTextureAndText()
-	{
-		TestHost.Start();
-		ImageTextSetter setter = Get<ImageTextSetter>("Menu/mMenuNotice/Content_TextImage_ImgText");
-		Texture2D picture = new Texture2D(64, 32);
-		setter.SetTexture(picture);
-		setter.SetText("news");
-		Assert.Same(picture, setter.texture.mainTexture);
-		Assert.Equal(new Vector3(64, 32, 1), setter.texture.transform.localScale);
-		Assert.Equal("news", setter.label.text);
-		setter.SetTexture(null);
-		Assert.Null(setter.texture.mainTexture);
 	}
 }

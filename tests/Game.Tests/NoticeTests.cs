@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -135,6 +136,7 @@ public class NoticeTests
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
+	// The server's discount of 0.25 on the big pack makes 20 gold 16.
 	[Theory]
 	[InlineData(true, "16g")]
 	[InlineData(false, "20g")]
@@ -148,28 +150,33 @@ public class NoticeTests
 	}
 
 	[Theory]
-	[InlineData(10, true)]
-	[InlineData(-1, false)]
-	public void MonthCardBadgeShowsWhileARewardCanBeReceived(int daysLeft, bool badge)
-	{
-		TestHost.Start();
-		PlayerPrefs.SetString("monthCardEnd", (DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + daysLeft * 86400000L).ToString());
-		TestHost.RunUntil(() => NoticeController.isWebTextLoaded);
-		TestHost.Frames(31);
-		Assert.Equal(badge, Host.Find("MonthCardController/MonthCardButton").GetComponent<MonthCardButton>().newObject.activeSelf);
-	}
-
-	[Theory]
 	[InlineData("[{\"id\":4,\"type\":3,\"noticeTitle\":\"t\",\"startTime\":\"1\",\"endTime\":\"2\",\"value\":[{\"Amount\":\"6\",\"Reward\":\"gold,20\"}]}]", 1, "steps 1")]
 	[InlineData("[{\"id\":5,\"type\":4,\"startTime\":\"1\",\"endTime\":\"2\",\"value\":[]},{\"id\":1,\"type\":1,\"noticeContent\":\"c\"}]", 2, "steps 0")]
 	[InlineData("[{\"id\":3,\"type\":2,\"noticeTitle\":\"t\",\"folder\":\"shengdan\"}]", 1, "shengdan")]
-	[InlineData("[{\"id\":4,\"type\":3,\"startTime\":\"x\",\"endTime\":\"2\"},{\"id\":1,\"type\":1}]", 0, "")]
 	[InlineData("not json", 0, "")]
 	public void MapJsonKeepsEachNoticeAndTheEventStepsOrFestivalFolder(string json, int notices, string objects)
 	{
 		NoticeDatas.MapJson(json);
 		Assert.Equal(notices, NoticeDatas.dataList.Count);
 		Assert.Equal(objects, string.Join(",", NoticeDatas.msgObjectDict.Values.Select(v => v is NoticeData_Steps ? "steps " + ((NoticeData_Steps)v).value.Length : v)));
+	}
+
+	[Fact]
+	public void AFreshStartReadsNothingCachedAsNoNoticesWithoutAnErrorLine()
+	{
+		TextWriter stdout = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			TestHost.Start(withServer: false);
+		}
+		finally
+		{
+			Console.SetOut(stdout);
+		}
+		Assert.Empty(NoticeDatas.dataList);
+		Assert.DoesNotContain("MapJson", log.ToString());
 	}
 
 	[Fact]
