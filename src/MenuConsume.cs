@@ -96,8 +96,7 @@ public class MenuConsume : MenuAbs
     }
 
     /// <summary>
-    /// Also subscribes to the event's countdown in TickCounter.map. Each call adds the handlers
-    /// again.
+    /// Also subscribes to the event's countdown in TickCounter.map, once however often it is called.
     /// </summary>
     public bool SetData(NoticeProgressData fData, ChinaAct fact)
     {
@@ -108,6 +107,8 @@ public class MenuConsume : MenuAbs
         if (progressData != null && fData != null)
         {
             TickCounter tc = TickCounter.map[progressData.noticeID + string.Empty];
+            tc.TickAction -= TickAction;
+            tc.EndAction -= EndAction;
             tc.TickAction += TickAction;
             tc.EndAction += EndAction;
         }
@@ -125,12 +126,13 @@ public class MenuConsume : MenuAbs
     }
 
     /// <summary>
-    /// When the event ends, the entry is disabled and the panel closes.
+    /// When the event ends, the entry is disabled and the panel closes if it is open.
     /// </summary>
     void EndAction(string s)
     {
         act.SetActAvailable(false);
-        Hide();
+        if (gameObject.activeSelf)
+            Hide();
     }
 
     public override void Show()

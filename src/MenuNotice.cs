@@ -197,8 +197,7 @@ public class MenuNotice : MenuAbs {
 	
 	public string GetComplainString(){
 		string text = string.Empty;
-		// Reads contactData without a null check, so Refresh throws if contact data has not
-		// loaded, unlike UpdateGameStatusText.
+		// contactData is never null here: the cache gives an empty one, and an empty reply keeps it.
 		text += "客服QQ: " + NoticeDatas.contactData.QQ + "(优先处理)\n";
 		text += "客服电话: " + NoticeDatas.contactData.Tel + "\n";
 		text += "客服邮箱: " + NoticeDatas.contactData.Mail + "\n";

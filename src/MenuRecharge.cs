@@ -97,8 +97,7 @@ public class MenuRecharge : MenuAbs
     }
 
     /// <summary>
-    /// Also subscribes to the event's countdown in TickCounter.map. Each call adds the handlers
-    /// again.
+    /// Also subscribes to the event's countdown in TickCounter.map, once however often it is called.
     /// </summary>
     public bool SetData(NoticeProgressData fData, ChinaAct fact)
     {
@@ -109,6 +108,8 @@ public class MenuRecharge : MenuAbs
         if (rechargeData != null && fData != null)
         {
             TickCounter tc = TickCounter.map[rechargeData.noticeID + string.Empty];
+            tc.TickAction -= TickAction;
+            tc.EndAction -= EndAction;
             tc.TickAction += TickAction;
             tc.EndAction += EndAction;
         }
@@ -126,12 +127,13 @@ public class MenuRecharge : MenuAbs
     }
 
     /// <summary>
-    /// When the event ends, the entry is disabled and the panel closes.
+    /// When the event ends, the entry is disabled and the panel closes if it is open.
     /// </summary>
     void EndAction(string s)
     {
         act.SetActAvailable(false);
-        Hide();
+        if (gameObject.activeSelf)
+            Hide();
     }
 
     public override void Show()

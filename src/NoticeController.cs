@@ -94,8 +94,10 @@ public class NoticeController : MonoBehaviour
     private void TimeRequestEnd(WebTextRequest request)
     {
         // Server time in milliseconds minus the milliseconds since startup gives the launch time.
-        // Example: 1000000000 - 2500 = 999997500.
-        NoticeDatas.ApplicationLaunchTime = NoticeDatas.GetApplicationDate(long.Parse(request.text) - (long)(Time.realtimeSinceStartup * 1000));
+        // Example: 1000000000 - 2500 = 999997500. A reply that is not a number keeps the local one.
+        long serverTime;
+        if (long.TryParse(request.text, out serverTime))
+            NoticeDatas.ApplicationLaunchTime = NoticeDatas.GetApplicationDate(serverTime - (long)(Time.realtimeSinceStartup * 1000));
         LoadContactData();
         LoadNotices();
         // The success and failure paths run the same loads, so later data is fetched even when the
@@ -149,9 +151,9 @@ public class NoticeController : MonoBehaviour
         {
             string str = request.text;
             str = str.Trim();
-            NoticeDatas.contactData = JsonMapper.ToObject<ContactData>(str);
-            // An empty reply still goes to the mapper, but it is not saved, so the cached contact
-            // data is kept.
+            // An empty reply maps to null; it is neither kept nor saved, so the cached contact data
+            // stays.
+            NoticeDatas.contactData = JsonMapper.ToObject<ContactData>(str) ?? NoticeDatas.contactData;
             if(!str.Equals(string.Empty))
                 ContactData.SaveContactData();
         }

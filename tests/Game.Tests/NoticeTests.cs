@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -29,7 +33,39 @@ public class NoticeTests
 		Assert.True(NoticeController.INSTANCE.isDataFromCache);
 		Assert.Equal(9, NoticeDatas.dataList.Count);
 		Assert.Equal("service@example.com", NoticeDatas.contactData.Mail);
+
+		TestHost.Restart(url: PageForTimeAndEmptyContact());
+		TestHost.RunUntil(() => NoticeController.isWebTextLoaded && !NoticeDatas.isOnload);
+		Assert.Equal("800012345", NoticeDatas.contactData.QQ);
+		Host.Call("Menu/mMenuNotice", "Show");
+		Assert.StartsWith("客服QQ: 800012345", Menu.INSTANCE.mMenuNotice.Content_Compain_Tels.text);
 		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	// A server that answers the time with a page and the contact data with nothing; the rest comes
+	// from the test server.
+	static string PageForTimeAndEmptyContact()
+	{
+		HttpListener listener = new HttpListener();
+		string url = "http://127.0.0.1:" + GameServer.FreePort() + "/";
+		listener.Prefixes.Add(url);
+		listener.Start();
+		new Thread(() =>
+		{
+			HttpClient client = new HttpClient();
+			while (true)
+			{
+				HttpListenerContext context = listener.GetContext();
+				string query = context.Request.Url.PathAndQuery.TrimStart('/');
+				HttpResponseMessage reply = client.GetAsync(TestHost.server.BaseUrl + query).Result;
+				context.Response.StatusCode = (int)reply.StatusCode;
+				byte[] body = query.Contains("k=time") ? Encoding.UTF8.GetBytes("<html>busy</html>")
+					: query.Contains("para=help_str") ? new byte[0] : reply.Content.ReadAsByteArrayAsync().Result;
+				context.Response.OutputStream.Write(body, 0, body.Length);
+				context.Response.Close();
+			}
+		}) { IsBackground = true }.Start();
+		return url;
 	}
 
 	[Theory]
@@ -112,14 +148,24 @@ public class NoticeTests
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
+	// Opened twice, the panel closes once at the end; closed before the end, it stays closed. Either
+	// way the main screen's tag is back.
 	[Theory]
-	[InlineData("rechargeAct")]
-	[InlineData("consumeAct")]
-	public void EventCountdownTurnsRedUnderTenMinutes_AndItsEndClosesThePanelAndTheEntry(string act)
+	[InlineData("rechargeAct", false)]
+	[InlineData("consumeAct", false)]
+	[InlineData("rechargeAct", true)]
+	[InlineData("consumeAct", true)]
+	public void EventCountdownTurnsRedUnderTenMinutes_AndItsEndClosesThePanelAndTheEntry(string act, bool closed)
 	{
 		StartLoaded();
-		OpenEvent(act);
 		MenuAbs panel = act == "rechargeAct" ? (MenuAbs)Menu.INSTANCE.mMenuRecharge : Menu.INSTANCE.mMenuConsume;
+		OpenEvent(act);
+		if (!closed)
+		{
+			panel.BackClick();
+			TestHost.Frames(15);
+			OpenEvent(act);
+		}
 		UILabel remain = act == "rechargeAct" ? Menu.INSTANCE.mMenuRecharge.labelRemainTime : Menu.INSTANCE.mMenuConsume.labelRemainTime;
 		DateTime end = NoticeDatas.GetApplicationDate(1893427200000);
 		foreach (int left in new int[] { 606, 600 })
@@ -129,10 +175,16 @@ public class NoticeTests
 			Assert.StartsWith(left > 600 ? "00:10:" : "00:09:", remain.text);
 			Assert.Equal(left <= 600, remain.color == Color.red);
 		}
+		if (closed)
+		{
+			panel.BackClick();
+			TestHost.Frames(15);
+		}
 		NoticeDatas.ApplicationLaunchTime = end.AddSeconds(-Time.realtimeSinceStartup);
 		TestHost.Frames(31);
 		Assert.False(Host.Find("Menu/mMission/" + act).activeSelf);
 		Assert.False(panel.gameObject.activeSelf);
+		Assert.Equal(MenuMission.MTag, Menu.INSTANCE.currentMenuTag);
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 

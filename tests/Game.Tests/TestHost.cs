@@ -30,21 +30,22 @@ public static class TestHost
 	}
 
 	/// <summary>
-	/// Quits as the player does and starts the game again on the same device.
+	/// Quits as the player does and starts the game again on the same device, on the server at url
+	/// when one is given.
 	/// </summary>
-	public static void Restart(bool withServer = true)
+	public static void Restart(bool withServer = true, string url = null)
 	{
 		Application.Quit();
-		Launch(withServer);
+		Launch(withServer, url);
 	}
 
-	static void Launch(bool withServer)
+	static void Launch(bool withServer, string url = null)
 	{
 		PlayerLoop.Clear();
 		ResetStatics(typeof(Menu).Assembly);
 		ResetStatics(typeof(IabController).Assembly);
 		Application.persistentDataPath = dataPath;
-		Host.PointAt(withServer ? server.BaseUrl : "http://127.0.0.1:" + GameServer.FreePort() + "/");
+		Host.PointAt(url ?? (withServer ? server.BaseUrl : "http://127.0.0.1:" + GameServer.FreePort() + "/"));
 		Host.Start();
 	}
 
