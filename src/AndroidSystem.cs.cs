@@ -16,9 +16,10 @@ public class AndroidSystem
         Debug.Log("SetUP");
         _clazz = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         _activity = _clazz.GetStatic<AndroidJavaObject>("currentActivity");
-        _activity.Call("setActivityResultListener", new ActivityResultListener(onActivityResult));
-        _activity.Call("setNewIntentListener", new NewIntentListener(onNewIntent));
-        _activity.Call("setConfigurationChangedListener", new ConfigurationChangedListener(onConfigurationChanged));
+        // The listeners read the events when a callback comes, so later subscribers are reached too.
+        _activity.Call("setActivityResultListener", new ActivityResultListener((request, result, data) => { if (onActivityResult != null) onActivityResult(request, result, data); }));
+        _activity.Call("setNewIntentListener", new NewIntentListener(intent => { if (onNewIntent != null) onNewIntent(intent); }));
+        _activity.Call("setConfigurationChangedListener", new ConfigurationChangedListener(configuration => { if (onConfigurationChanged != null) onConfigurationChanged(configuration); }));
 #endif
     }
 

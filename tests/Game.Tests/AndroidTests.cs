@@ -174,7 +174,6 @@ public class AndroidTests
 			AndroidJavaObject.calls.Where(c => c.className == Act && c.method == "set" + c.args[0].GetType().Name).Select(c => c.args[0].GetType().Name));
 		int[] result = null;
 		AndroidSystem.onActivityResult += (request, code, data) => result = new[] { request, code };
-		AndroidSystem.SetUP();
 		AndroidJavaProxy listener = (AndroidJavaProxy)AndroidJavaObject.calls.Last(c => c.method == "setActivityResultListener").args[0];
 		listener.Invoke("onActivityResult", new object[] { 2, -1, null });
 		Assert.Equal(new[] { 2, -1 }, result);
