@@ -310,7 +310,7 @@ public class CommonTools
 		}
 		else 
 		{
-			return 20 + 1 * Mathf.CeilToInt((seconds - 3600f) / (1200));
+			return 20 + 1 * Mathf.CeilToInt((seconds - 7200f) / (1200));
 		}
 	}
 	

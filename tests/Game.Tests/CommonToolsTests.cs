@@ -65,7 +65,7 @@ public class CommonToolsTests
 	[InlineData(1200, 8)]
 	[InlineData(3600, 15)]
 	[InlineData(5400, 18)]
-	[InlineData(10800, 26)]
+	[InlineData(10800, 23)]
 	public void TimeCostGoldByTier(int seconds, int gold)
 	{
 		Assert.Equal(gold, CommonTools.GetTimeCostGold(seconds));
