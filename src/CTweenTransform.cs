@@ -169,7 +169,7 @@ public class CTweenTransform : AbsTween{
 				float t3 = (1-p)*(1-p);
 				
 				// The four weights sum to 1, so p 0 lands on fromV3 and p 1 on toV3.
-				SetTransform(t3*(1-p)*fromV3 + 3*t2*(1-p)*BezierPoint1 + 3*t3*t*BezierPoint2 + t2*p*toV3,
+				SetTransform(t3*(1-p)*fromV3 + 3*t3*t*BezierPoint1 + 3*t2*(1-p)*BezierPoint2 + t2*p*toV3,
 				             Lerp(fromT.localScale,toT.localScale,p),SLerp(fromT.rotation,toT.rotation,p));
 				
 				break;
@@ -183,7 +183,7 @@ public class CTweenTransform : AbsTween{
 					
 					// The return half runs the curve from toV3 back to fromV3 with the control
 					// points swapped.
-					SetTransform(t3*(1-p)*toV3 + 3*t2*(1-p)*BezierPoint2 + 3*t3*t*BezierPoint1 + t2*p*fromV3,
+					SetTransform(t3*(1-p)*toV3 + 3*t3*t*BezierPoint2 + 3*t2*(1-p)*BezierPoint1 + t2*p*fromV3,
 					             Lerp(toT.localScale,fromT.localScale,p),SLerp(toT.rotation,fromT.rotation,p));
 				}
 				else
@@ -192,7 +192,7 @@ public class CTweenTransform : AbsTween{
 					t2 = p*p;
 					t3 = (1-p)*(1-p);
 					
-					SetTransform(t3*(1-p)*fromV3 + 3*t2*(1-p)*BezierPoint1 + 3*t3*t*BezierPoint2 + t2*p*toV3,
+					SetTransform(t3*(1-p)*fromV3 + 3*t3*t*BezierPoint1 + 3*t2*(1-p)*BezierPoint2 + t2*p*toV3,
 					             Lerp(fromT.localScale,toT.localScale,p),SLerp(fromT.rotation,toT.rotation,p));
 				}
 				break;

@@ -10,7 +10,7 @@ public class CameraFPS : IgnoreTimeScale {
 	
 	void Awake()
 	{
-		timer = Time.realtimeSinceStartup;	
+		timer = 0;
 	}
 	
 	void Update () {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GameNotification : MonoBehaviour {
 	
-	public GameNotification INSTANCE;
+	public static GameNotification INSTANCE;
 	
 	void Awake()
 	{

@@ -419,6 +419,7 @@ public class MessageBox : MenuAbs
                 break;
             case TAG_REFRESH_ACTIVITY:
                 Profile.UpdateGold(-mCount);
+                Menu.INSTANCE.mTopbar.RefreshMoney();
                 // Clamped to 1..30 so even a zero cost shows one jewel.
                 Menu.INSTANCE.goldEffect.ShowJewel(Mathf.Clamp(mCount, 1, 30));
                 RecordUtil.recordEvent("ACTIVITY_REFRESH", mCount + string.Empty);

@@ -32,12 +32,12 @@ public class OffsetByPercent : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-applies the offset whenever the screen size differs from the last one used.
+    /// Re-applies the offset whenever the screen size differs from the last one used and is not zero.
     /// </summary>
     private void Update()
     {
-        if (Screen.width != preScreenWidth
-            || Screen.height != preScreenHeight)
+        if (SizeAvailable() && (Screen.width != preScreenWidth
+            || Screen.height != preScreenHeight))
         {
             Set();
         }
