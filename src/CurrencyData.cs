@@ -1,5 +1,5 @@
 /// <summary>
-/// One gem offer: amount gems for price yuan; index is its position in CurrencyDatas.gemist.
+/// One gem offer: amount gems for price yuan; index is its position in CurrencyDatas.gemList.
 /// </summary>
 public class CurrencyData
 {

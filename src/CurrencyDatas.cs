@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The shipped gem offers, gemist[i].index == i.
+/// The shipped gem offers, gemList[i].index == i.
 /// </summary>
 public class CurrencyDatas
 {
-    public static List<CurrencyData> gemist = Build();
+    public static List<CurrencyData> gemList = Build();
 
     static List<CurrencyData> Build()
     {

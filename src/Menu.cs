@@ -58,7 +58,7 @@ public class Menu : MonoBehaviour
 			Profile.UpdateDayOnce();
 		}
 		string reward = type == "package" ? PackageDatas.alllist[index].rewardString
-			: "gold," + CurrencyDatas.gemist[index].amount * (IabController.saleAmount == 1 ? 2 : 1);
+			: "gold," + CurrencyDatas.gemList[index].amount * (IabController.saleAmount == 1 ? 2 : 1);
 		MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, reward);
 	}
 

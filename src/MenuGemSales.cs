@@ -17,7 +17,7 @@ public class MenuGemSales : MenuAbs
     }
 
     /// <summary>
-    /// Maps a sale slot to an entry in CurrencyDatas.gemist; Show clamps the slot into 0..3.
+    /// Maps a sale slot to an entry in CurrencyDatas.gemList; Show clamps the slot into 0..3.
     /// </summary>
     public static int[] gemIndex = new int[] { 0, 2, 3, 6 };
     
@@ -149,7 +149,7 @@ public class MenuGemSales : MenuAbs
     public void Show(int findex)
     {
         index = Mathf.Clamp(findex, 0, gemIndex.Length - 1);
-        gemData = CurrencyDatas.gemist[gemIndex[index]];
+        gemData = CurrencyDatas.gemList[gemIndex[index]];
         Show();
     }
 

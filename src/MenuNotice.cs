@@ -159,10 +159,10 @@ public class MenuNotice : MenuAbs {
 		}
 		gameStatusList.Clear();
 		
-		UILabel tt = NewStatusObject();
-		tt.text = "游戏名称:" + ChinaConfigure.GameName;
-		UILabel tt1 = NewStatusObject();
-		tt1.text = "版本号:" + ChinaConfigure.VersionName;
+		UILabel gameNameLabel = NewStatusObject();
+		gameNameLabel.text = "游戏名称:" + ChinaConfigure.GameName;
+		UILabel versionLabel = NewStatusObject();
+		versionLabel.text = "版本号:" + ChinaConfigure.VersionName;
 		if(NoticeDatas.contactData != null){
 			// Each contact row is added only when its value is non-blank; the name and version
 			// rows are always added.

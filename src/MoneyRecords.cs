@@ -43,7 +43,7 @@ public class MoneyRecords
 
     /// <summary>
     /// A paid purchase now: "package" is PackageDatas.alllist[index], "gold" is
-    /// CurrencyDatas.gemist[index].
+    /// CurrencyDatas.gemList[index].
     /// </summary>
     public void RecordPurchase(string type, int index)
     {
@@ -51,7 +51,7 @@ public class MoneyRecords
         if (type == "package")
             price = PackageDatas.alllist[index].price;
         else if (type == "gold")
-            price = CurrencyDatas.gemist[index].price;
+            price = CurrencyDatas.gemList[index].price;
         rmbRecords.Add(NowMillis() + "," + price.ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.SetString(RMBKey, JsonMapper.ToJson(rmbRecords));
         PlayerPrefs.Save();

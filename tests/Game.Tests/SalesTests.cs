@@ -94,7 +94,7 @@ public class SalesTests
 		}
 	}
 
-	// A started sale opens on the main screen on the nearest slot (gem slot 9 is gemist[6], 518;
+	// A started sale opens on the main screen on the nearest slot (gem slot 9 is gemList[6], 518;
 	// package slot -1 is package 0, 6); a sale of the other type closes it and opens its own.
 	[Theory]
 	[InlineData(1, 9, "Menu/mGemSales", MenuGemSales.MTag, "costLabel", "518元", "Menu/mPackageSales", MenuPackageSales.MTag)]
@@ -186,7 +186,7 @@ public class SalesTests
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
-	// Gem slot 1 is gemist[2] (30 for 330 gems, doubled by the gem sale); package slot 1 is package 3
+	// Gem slot 1 is gemList[2] (30 for 330 gems, doubled by the gem sale); package slot 1 is package 3
 	// (12 for 50 gems); bundle 0 costs 6 for 20 gems.
 	[Theory]
 	[InlineData(1, "Menu/mGemSales", 30f, 30 + 660)]
