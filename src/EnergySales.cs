@@ -124,16 +124,17 @@ public class EnergySales : MenuAbs
         // pop-up has closed.
         cacheItemName = bigItem.name;
         Hide();
-        // Mode 4 asks the player to confirm the gold purchase; mode 0 is shown when gold is short.
+        // TAG_BUY_ITEM asks the player to confirm the gold purchase; TAG_NOT_ENOUGH_MONEY is shown
+        // when gold is short.
         // BuyItemFromTag lets the message box route the result back here.
         if (Profile.Gold >= bigPrice)
         {
             MessageBox.BuyItemFromTag = TAG;
-            MessageBox.INSTANCE.Show(4, 1, bigPrice, bigItem.index);
+            MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_ITEM, MessageBox.TYPE_GOLD, bigPrice, bigItem.index);
         }
         else
         {
-            MessageBox.INSTANCE.Show(0, 1, bigPrice,0);
+            MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY, MessageBox.TYPE_GOLD, bigPrice,0);
         }
     }
 
@@ -146,11 +147,11 @@ public class EnergySales : MenuAbs
         if (Profile.Gold >= smalPrice)
         {
             MessageBox.BuyItemFromTag = TAG;
-            MessageBox.INSTANCE.Show(4, 1, smalPrice, smalItem.index);
+            MessageBox.INSTANCE.Show(MessageBox.TAG_BUY_ITEM, MessageBox.TYPE_GOLD, smalPrice, smalItem.index);
         }
         else
         {
-            MessageBox.INSTANCE.Show(0, 1,smalPrice,0);
+            MessageBox.INSTANCE.Show(MessageBox.TAG_NOT_ENOUGH_MONEY, MessageBox.TYPE_GOLD,smalPrice,0);
         }
     }
 
@@ -172,7 +173,7 @@ public class EnergySales : MenuAbs
             {
                 Menu.INSTANCE.mEnergySales.Show();
             };
-            MessageBox.INSTANCE.Show(30,0,0,0);
+            MessageBox.INSTANCE.Show(MessageBox.TAG_EAT_FOOD,0,0,0);
         }
     }
 }

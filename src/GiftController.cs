@@ -85,39 +85,39 @@ public class GiftController : MonoBehaviour
 				// Each gift type maps to a reward key sent as "key,count". For example, GOLD with
 				// count 50 gives "gold,50".
 				if (gift.type == GiftType.CASH)
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "cash," + gift.count);
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "cash," + gift.count);
 				else if (gift.type == GiftType.GOLD)
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "gold," + gift.count);
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "gold," + gift.count);
 				else if (gift.type == GiftType.SILVER)
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "silver," + gift.count);
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "silver," + gift.count);
 				else if (gift.type == GiftType.ENERGY_S)
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "energypackS," + gift.count);
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "energypackS," + gift.count);
 				else if (gift.type == GiftType.ENERGY_B)
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "energypackB," + gift.count);		
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "energypackB," + gift.count);		
 				else if (gift.type == GiftType.BOX_COPPER)
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "boxcopper," + gift.count);		
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "boxcopper," + gift.count);		
 				else if (gift.type == GiftType.BOX_SILVER)
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "boxsilver," + gift.count);		
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "boxsilver," + gift.count);		
 				else if (gift.type == GiftType.BOX_GOLD)
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "boxgold," + gift.count);
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "boxgold," + gift.count);
 				else if (gift.type == GiftType.GRENADE)
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "grenade," + gift.count);	
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "grenade," + gift.count);	
 				else if (gift.type == GiftType.BLOOD_BAG)
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "bloodbox," + gift.count);	
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "bloodbox," + gift.count);	
 				else if (gift.type == GiftType.AMMO_BAG)						
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "ammobox," + gift.count);	
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "ammobox," + gift.count);	
 				else if (gift.type == GiftType.INJECT)						
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "inject," + gift.count);		
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "inject," + gift.count);		
 				else if (gift.type == GiftType.BULLET)					
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "bullet," + gift.count);
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "bullet," + gift.count);
 				else if (gift.type == GiftType.SOCKS)						
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "socks," + gift.count);
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "socks," + gift.count);
 				else if (gift.type == GiftType.YBZS)						
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "yuebing," + gift.count);
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "yuebing," + gift.count);
 				else if (gift.type == GiftType.HB)						
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "hongbao," + gift.count);
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "hongbao," + gift.count);
 				else if (gift.type == GiftType.ZZ)						
-						MessageBox.INSTANCE.ShowWithMsg (100, 0, 0, 0, "zongzi," + gift.count);
+						MessageBox.INSTANCE.ShowWithMsg (MessageBox.TAG_REWARD, 0, 0, 0, "zongzi," + gift.count);
 		}
 		
 		public void InputBoxSubmit (string code)

@@ -220,7 +220,7 @@ public class MenuAchivement : MenuAbs
     {
         var data = ProfileAchiveRewardDatas.GetRewardData(checkedItem.achiveIndex, checkedItem.achiveType);
         
-        MessageBox.INSTANCE.ShowWithMsg(100, 0, 0, 0, data.ToString());
+        MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, data.ToString());
 
         // The state is set to 1 and saved before the items refresh, so SetCheck then shows the
         // item as claimed and hides the button.

@@ -87,7 +87,7 @@ public class MenuConsume : MenuAbs
     /// </summary>
     public void Reward(int index)
     {
-        MessageBox.INSTANCE.ShowWithMsg(100, 0, 0, 0, progressStepData.value[index].Reward);
+        MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, progressStepData.value[index].Reward);
         progressData.recieved[index] = 1;
         NoticeProgressDatas.INSTANCE.Save();
         float consumeAmount = MoneyRecords.INSTANCE.GetGemAmount(progressData.startTime, progressData.endTime);

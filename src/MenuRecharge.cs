@@ -88,7 +88,7 @@ public class MenuRecharge : MenuAbs
     /// </summary>
     public void Reward(int index)
     {
-        MessageBox.INSTANCE.ShowWithMsg(100, 0, 0, 0, rechargeItemData.value[index].Reward);
+        MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, rechargeItemData.value[index].Reward);
         rechargeData.recieved[index] = 1;
         NoticeProgressDatas.INSTANCE.Save();
         float rechargeAmount = MoneyRecords.INSTANCE.GetRMBAmount(rechargeData.startTime, rechargeData.endTime);

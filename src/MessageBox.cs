@@ -84,8 +84,8 @@ public class MessageBox : MenuAbs
     private string msg = string.Empty;
 
     /// <summary>
-    /// Set by the caller before a TAG_BUY_ITEM dialog; 101 and 2109 choose which screen gets the
-    /// purchase callback in OKClick.
+    /// Set by the caller before a TAG_BUY_ITEM dialog; MenuArsenalItem.MTag and
+    /// EnergySales.MTag choose which screen gets the purchase callback in OKClick.
     /// </summary>
     public static int BuyItemFromTag;
 
@@ -340,11 +340,11 @@ public class MessageBox : MenuAbs
                 Menu.INSTANCE.goldEffect.ShowJewel(Mathf.Min(mCount, 10));
                 Menu.INSTANCE.mTopbar.RefreshMoney();
                 Debug.Log(BuyItemFromTag);
-                if (BuyItemFromTag == 101)
+                if (BuyItemFromTag == MenuArsenalItem.MTag)
                 {
                     Menu.INSTANCE.mArsenalItem.BuyItemEnd();
                 }
-                else if (BuyItemFromTag == 2109)
+                else if (BuyItemFromTag == EnergySales.MTag)
                 {
                     Menu.INSTANCE.mEnergySales.BuyEneryEnd();
                 }
@@ -409,7 +409,7 @@ public class MessageBox : MenuAbs
                 Menu.INSTANCE.mMission.UpgradeGunEnd(msg, mIndex);
                 break;
             case TAG_EAT_FOOD:
-                if (Menu.INSTANCE.currentMenuTag == 101)
+                if (Menu.INSTANCE.currentMenuTag == MenuArsenalItem.MTag)
                 {
                     Menu.INSTANCE.mArsenalItem.ResetInfo();
                 }
@@ -462,7 +462,7 @@ public class MessageBox : MenuAbs
                 Menu.INSTANCE.mCameraController.HideCameraGun3();
                 break;
             case TAG_EAT_FOOD:
-                if (Menu.INSTANCE.currentMenuTag == 101)
+                if (Menu.INSTANCE.currentMenuTag == MenuArsenalItem.MTag)
                 {
                     Menu.INSTANCE.mArsenalItem.ResetInfo();
                 }

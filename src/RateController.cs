@@ -44,10 +44,10 @@ public class RateController : MonoBehaviour {
 		{rating = float.Parse(msg);}
 		catch(Exception){}
 		
-		// A rating of 4 or less shows message 140 and skips ToRate and any reward.
+		// A rating of 4 or less shows the rate-low message and skips ToRate and any reward.
 		if(rating <= 4)
 		{
-			MessageBox.INSTANCE.Show(140,0,0,0);
+			MessageBox.INSTANCE.Show(MessageBox.TAG_RATE_LOW,0,0,0);
 		}
 		else
 		{
@@ -72,7 +72,7 @@ public class RateController : MonoBehaviour {
 		
 		Menu.INSTANCE.mLoadController.RemoveLoader();
 		
-		MessageBox.INSTANCE.ShowWithMsg(100, 0, 0, 0, "gold,20;cash,1000");
+		MessageBox.INSTANCE.ShowWithMsg(MessageBox.TAG_REWARD, 0, 0, 0, "gold,20;cash,1000");
 		
 	}
 }
