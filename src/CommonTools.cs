@@ -352,7 +352,7 @@ public class CommonTools
 		level --;
 		int levelExp = GetLevelNeedExp(level);
 		exp += levelExp;
-		return ((float)exp) / (float)levelExp;
+		return (float)exp / levelExp;
 	}
 	/// <summary>
 	/// Rewards are "name,qty;name,qty"; equal names are summed, e.g. "gold,5" and "gold,3;cash,1"
@@ -396,9 +396,8 @@ public class CommonTools
 			}
 		}
 		
-		Dictionary<string,int>.KeyCollection keys = dic.Keys;
 		string result = string.Empty;
-		foreach (string key in keys)
+		foreach (string key in dic.Keys)
 		{
 			
 			result += key + "," + dic[key] + ";";
@@ -429,7 +428,7 @@ public class CommonTools
 				n = 0;
 			}
 			char ch = CommonTools.GetFontChar(rs[0]);
-			if (ch == 0x30)
+			if (ch == '0')
 			{	
 				
 				
@@ -525,7 +524,7 @@ public class CommonTools
 		case "socks":
 			return 'k';
 		}
-		return (char)0x30;
+		return '0';
 	}
 	
 	

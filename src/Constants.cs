@@ -67,8 +67,6 @@ public class Constants
 		{
 			if (_platform < 0)
 			{
-				float ex = 0.01f;
-				
 				float ratio = (float)Screen.width / Screen.height;
 				
 				float dif = Mathf.Abs(ratio - IPhone5_Ratio);

@@ -106,7 +106,7 @@ public class MenuNotice : MenuAbs {
 		// because NewItemObject adds each item to the items list itself.
 		count = list.Count;//按数据重新创建公告条目
 		for(int i=0;i<count;i++){
-			NoticeUIItem mail = NewItemObject(list[i]);
+			NewItemObject(list[i]);
 		}
 		
 		// Lets the grid lay out the new children on its next update instead of at their copied

@@ -50,7 +50,7 @@ public class OffsetByPercent : MonoBehaviour
 
         // At 1920x1080 the ratio is 1.778, so width is 1137.8. percentX 0.25 gives x = 284.4, and
         // percentY 0.5 gives y = 320.
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
         float width = ManualHeight * ratio;
 
         var pos = transform.localPosition;

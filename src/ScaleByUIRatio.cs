@@ -49,7 +49,7 @@ public class ScaleByUIRatio : MonoBehaviour
         preScreenWidth = Screen.width;
         preScreenHeight = Screen.height;
 
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
 
         // On a 4:3 screen, 1.333 / 1.778 = 0.75, so scaleX 1 gives 0.75. Inverse gives 1.333
         // instead.

@@ -46,7 +46,7 @@ public class ScaleCamSizeByUIRatio : MonoBehaviour
         preScreenWidth = Screen.width;
         preScreenHeight = Screen.height;
 
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
 
         // Camera size follows the screen aspect relative to 16:9.
         float scale = ratio / OriginRatio;
@@ -63,10 +63,8 @@ public class ScaleCamSizeByUIRatio : MonoBehaviour
             scale = 1.0f / scale;
         }
 
-        float camSize = 3.0f;
-
         // On a 4:3 screen with size 3, the scale is 0.75, giving 2.25. With Inverse it gives 4.0.
-        camSize = size * scale;
+        float camSize = size * scale;
 
         camera.orthographicSize = camSize;
     }
