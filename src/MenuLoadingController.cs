@@ -37,7 +37,7 @@ public class MenuLoadingController : MenuAbs
         panelTweener.to = 1f;
         panelTweener.duration = 0.25f;
         panelTweener.delay = 0f;
-        panelTweener.ResetStart();
+        panelTweener.ResetFactor();
         panelTweener.ResetStart();
         // Clears the HideEnd callback so a hide still in progress does not deactivate the object
         // after it is shown.
@@ -53,7 +53,7 @@ public class MenuLoadingController : MenuAbs
         panelTweener.duration = 0.25f;
         // The 0.5 s delay keeps the overlay from flickering between back-to-back loads.
         panelTweener.delay = 0.5f;
-        panelTweener.ResetStart();
+        panelTweener.ResetFactor();
         panelTweener.ResetStart();
         panelTweener.eventReceiver = gameObject;
         panelTweener.callWhenFinished = "HideEnd";
